@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class ActionButtonScript : UnityEngine.UI.Button {
+
+    private bool pressed;
+
+    private void LateUpdate() {
+        if (!interactable) {
+            return;
+        }
+        if (IsPressed()) {
+            if (!pressed) {
+                pointerPressed();
+            }
+            pressed = true;
+        }
+        else if (pressed) {
+            pointerReleased();
+            pressed = false;
+        }
+    }
+
+    private void pointerReleased() {
+        GameMaster.instance.ActionInputReleased();
+    }
+
+    private void pointerPressed() {
+        GameMaster.instance.ActionInputPressed();
+    }
+}
