@@ -21,6 +21,8 @@ public class GameFlowManager : MonoBehaviour {
 
     public enum FlowStatus {
         ModeSelection,
+        InMenu,
+        Stop,
         PreGame,
         PreMiddleGame,
         Ready,

@@ -25,6 +25,7 @@ public class GameMaster : AbstractGameMaster
     {
         Pregame,
         Ready,
+        BeforeStarting,
         Countdown,
         Playing,
         EndRound,

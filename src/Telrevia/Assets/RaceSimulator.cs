@@ -24,7 +24,7 @@ public class RaceSimulator : MonoBehaviour {
         return endingTime;
     }
 
-    public static float SimulateMark(GameMaster.GameMode gamemode, float humanLastMark , TimeController[] times, ZombieState me)
+    public static float SimulateMark(GameMaster.GameMode gamemode, float humanLastMark , ZombieState[] times, ZombieState me)
     {
         float res = 0;
         discTimes = SaveData.Instance.GetDisciplineTimes((int)gamemode);
@@ -73,7 +73,7 @@ public class RaceSimulator : MonoBehaviour {
         return -1;
     }
     
-    public bool isThePlayerIsWinning(TimeController[] times, ZombieState me)
+    public bool isThePlayerIsWinning(ZombieState[] times, ZombieState me)
     {
         float bestAIMarkInThisRound = 0.0f;
         bool res = false;
@@ -94,7 +94,7 @@ public class RaceSimulator : MonoBehaviour {
         return res;
     }
 
-    public static List<KeyValuePair<ZombieState.ZombieNames,float>> SimulateZombies(GameMaster.GameMode gamemode,ZombieState me,TimeController[] times)
+    public static List<KeyValuePair<ZombieState.ZombieNames,float>> SimulateZombies(GameMaster.GameMode gamemode,ZombieState me,ZombieState[] times)
     {
         List<KeyValuePair<ZombieState.ZombieNames, float>> res = new List<KeyValuePair<ZombieState.ZombieNames, float>>();
 

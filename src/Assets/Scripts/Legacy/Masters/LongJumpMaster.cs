@@ -6,7 +6,7 @@ public class LongJumpMaster : EventMaster
 	public float chargeDistance;
 	public float slowMotionTimeScale;
 	public float jumpLaneLength;
-	public UIsingleController fixture;
+	public SingleFixture fixture;
 	public ParticleSystem dust;
 
 	private DataBoard speedBoard;

@@ -1,0 +1,2 @@
+// Utilities.ScheduleAction runs one after a delay.
+public delegate void ScheduledAction ();
