@@ -139,6 +139,7 @@ public class SingleFixture : MonoBehaviour {
 			standings.Add (new KeyValuePair<ZombieState.ZombieNames, float> (zombie, best));
 		}
 		standings.Sort ((a, b) => {
+			if (a.Key == b.Key) return 0;
 			if (a.Value != b.Value) return b.Value.CompareTo (a.Value);
 			if (a.Key == human.currentName) return -1;
 			if (b.Key == human.currentName) return 1;
@@ -154,7 +155,7 @@ public class SingleFixture : MonoBehaviour {
 	private void UpdateTexts (ZombieState human, int place) {
 		EventMaster master = GameMaster.instance.currentEventMaster;
 		markText.text = human.GetBestTime ().ToString ("N2") + "m";
-		placeText.text = simulatedRound >= 0 ? LocaleLoader.NumberToOrdinal (place + 1) : "-";
+		placeText.text = simulatedRound >= 0 ? (place + 1).ToString () : "-";
 		attemptsText.text = (master.currentRound + 1) + "/" + master.matchRounds;
 	}
 
