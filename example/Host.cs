@@ -15,9 +15,10 @@ public static class Host
         Engine.Reset();
         Application.persistentDataPath = dataFolder ?? Environment.GetEnvironmentVariable("ZO_DATA") ?? Application.persistentDataPath;
         SaveData.Forget();
-        Engine.SceneBuilder = Scenes.Build;
+        Engine.SceneBuilder = Scenes.Load;
         Engine.Build(Scenes.Kept);
         Engine.LoadScene(scene);
+        Engine.Frame(); // the first frame (Start) runs before the player can touch the screen
     }
 
     public static void Command(string line)
@@ -56,6 +57,7 @@ public static class Host
         Engine.Print("scene " + Engine.SceneName);
         foreach (var text in UnityEngine.Object.FindObjectsOfType<Text>())
             Engine.Print("  " + text.gameObject.name + ": " + text.text);
+        foreach (var field in UnityEngine.Object.FindObjectsOfType<InputField>()) Engine.Print("  " + field.gameObject.name + ": " + field.text);
     }
 
     // "Type.Method [text]": a public method of the active component of that type, as a button or toggle calls it.

@@ -14,7 +14,7 @@ public class SceneAttribute : Attribute
 // The game's scenes: each file of this folder builds some of them (methods marked [Scene("name")]).
 public static partial class Scenes
 {
-    public static void Build(string name)
+    public static void Load(string name)
     {
         var method = typeof(Scenes).GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
             .FirstOrDefault(m => m.GetCustomAttributes<SceneAttribute>().Any(a => a.Name == name));

@@ -810,7 +810,7 @@ public class GameMaster : AbstractGameMaster
     {
         currentEventMaster.HideAllHUD();
 
-        if (!isStartFault)
+        if (!isStartFault || !RunningEvent)
         {
             if (RunningEvent)
             {
@@ -839,7 +839,7 @@ public class GameMaster : AbstractGameMaster
     {
         currentEventMaster.HideAllHUD();
 
-        if (!isStartFault)
+        if (!isStartFault || !RunningEvent)
         {
             if (RunningEvent)
             {

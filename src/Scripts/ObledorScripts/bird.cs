@@ -18,6 +18,7 @@ public class bird : MonoBehaviour
     public void Reset()
     {
         this.GetComponent<Rigidbody2D>().isKinematic = true;
+        this.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
         this.transform.position = originalPOS;
         anim.SetBool("die", false);
     }

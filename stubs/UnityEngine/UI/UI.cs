@@ -45,6 +45,7 @@ namespace UnityEngine.UI
         public Image image { get => targetGraphic as Image; set => targetGraphic = value; }
         public void SetPressed(bool down) => pressed = down; // stand-in only: the host's finger on the widget
         protected bool IsPressed() => IsActive() && pressed;
+        void OnDisable() => pressed = false; // as Unity's InstantClearState: a hidden button lets go of the finger
     }
 
     public class Button : Selectable { }

@@ -130,6 +130,7 @@ public class AwardsSceneManager : AbstractGameMaster
 	public void restartAction()
 	{
 		loadingPanel.SetActive(true);
+		SaveData.Instance.InBetweenScenesLoadScene = SaveData.Instance.nextSceneToLoad;	// the event GameMaster.GoToAwardsScene came from
 		Application.LoadLevel("ZO-Loading");
 	}
 }

@@ -438,7 +438,7 @@ public class ZombieSkeletonAnimator : MonoBehaviour
 					if (CurrentRunSpeed < 0.3f && CurrentAnimation!=ZombieAnimations.PreparadoCarrera003)
 					{
 						ZombieSkeleton.timeScale = 1f;
-						if (GameMaster.GetRaceMaster.stopwatch[0]==zombistate && terminoCarrera)
+						if (terminoCarrera && GameMaster.GetRaceMaster.stopwatch[0]==zombistate)
 						{
 							Won();
 						}
