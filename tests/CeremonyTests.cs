@@ -47,7 +47,17 @@ public class CeremonyTests
     }
 
     [Fact]
-    public void GoldAsksForARatingThenRestartTheEventLoadsItAgain()
+    public void GoldAsksForARatingOnceOnTheWayOut()
+    {
+        using var game = new Game("ZO-100");
+        ToAwards(game, 0).Do("click AwardsSceneManager.ContinueGameButtonClicked", "show", "click PopUpRateManager.LaterButtonPressed", "wait 1");
+        Assert.Contains("  RateMessage: Enjoying Zombie Olympics? Rate us!", game.Lines);
+        Assert.Equal("ZO-DisciplineSelector", Engine.SceneName);
+        Assert.False(SaveData.Instance.HasRated);
+    }
+
+    [Fact]
+    public void RatingFromTheRestartButtonThenLoadsTheEventAgain()
     {
         using var game = new Game("ZO-100");
         ToAwards(game, 0).Do("click AwardsSceneManager.restartLastLevel", "show");
@@ -140,7 +150,7 @@ public class CeremonyTests
         Assert.Contains("  FingersHelp: Tap left, then right!", game.Lines);   // the tap help for a new player
         Assert.Contains(Android + "reward.RewardsManager.ResetReward(" + Activity + ", true)", game.Lines);
         game.Start("ZO-Menu");
-        game.Do("click MainMenu.ActivateNotificationsButtonClicked", "click MainMenu.TrainerButtonClicked", "wait 0.5", "click ProfileViewer.OpenAdPressed", "show");
+        game.Do("click MainMenu.ActivateNotificationsButtonClicked", "click MainMenu.TrainerButtonClicked", "wait 0.5", "show", "click ProfileViewer.OpenAdPressed", "show");
         Assert.Contains(Android + "reward.RewardsManager.setShowNotification(" + Activity + ", true)", game.Lines);
         Assert.Equal("ZO-Profile", Engine.SceneName);
         Assert.Contains(game.Lines, l => l.StartsWith("  Timer: 01:59:"));

@@ -5,14 +5,13 @@ using Xunit;
 // Long jump (ZO-JumpNewArt) and pole vault (pole), played with typed commands.
 public class JumpVaultTests
 {
-    // Wait out the countdown, tap A/D pairs, hold S (if holdS > 0) for that long, or run on (tapping) without it.
-    static string[] Attempt(int pairs, float holdS, int pairsWithS = 0)
+    // Wait out the countdown, tap A/D pairs, hold S (or the action button) for that long with more pairs, let go, show.
+    static string[] Attempt(int pairs, float hold, int pairsHolding = 0, bool button = false)
     {
         var c = new List<string> { "wait 1.5" };
-        for (int i = 0; i < pairs; i++) c.AddRange(new[] { "key A", "key D" });
-        if (holdS > 0) c.Add("hold S");
-        for (int i = 0; i < pairsWithS; i++) c.AddRange(new[] { "key A", "key D" });
-        if (holdS > 0) c.AddRange(new[] { "wait " + holdS.ToString(System.Globalization.CultureInfo.InvariantCulture), "up S" });
+        for (int i = 0; i < pairs + pairsHolding; i++) c.AddRange(new[] { "key A", "key D" });
+        if (hold > 0) c.Insert(1 + 2 * pairs, button ? "press ActionButtonScript" : "hold S");
+        if (hold > 0) c.AddRange(new[] { "wait " + hold.ToString(System.Globalization.CultureInfo.InvariantCulture), button ? "release ActionButtonScript" : "up S" });
         c.AddRange(new[] { "wait 1.5", "show", "wait 5", "show" });
         return c.ToArray();
     }
@@ -23,7 +22,7 @@ public class JumpVaultTests
     public void LongJumpMarkIsMeasuredFromTheBoard()
     {
         using var game = Start("ZO-JumpNewArt");
-        game.Do(Attempt(50, 0.1f, 10));
+        game.Do(Attempt(50, 0.1f, 10, button: true));
         var mark = game.Lines.Last(l => l.StartsWith("  Mark: "));
         Assert.Contains("  DistanceBoard value: " + mark.Substring(8), game.Lines);
         Assert.True(float.Parse(mark.Substring(8).TrimEnd('m'), System.Globalization.CultureInfo.InvariantCulture) > 4);

@@ -19,7 +19,7 @@ public class RaceTests
     static string Dialog => GameFlowManager.instance.fixture.dialog.dialog.text;
 
     [Theory]
-    [InlineData("ZO-100", 200)]
+    [InlineData("ZO-100", 230)]
     [InlineData("ZO-110", 250)]
     [InlineData("ZO-400", 1000)]
     public void RoundOfAlternateTapsShowsTheResultsThenTheNextRound(string scene, int pairs)
@@ -59,7 +59,7 @@ public class RaceTests
         var hurdles = UnityEngine.Object.FindObjectsOfType<Hurdle>();
         var first = hurdles.Single(h => h.senda == 0 && h.poss == 0);
         float before = 0;
-        while (!first.down) { before = Human.runningBehaviour.currentRunSpeed; game.Do("key A", "key D"); }
+        for (int i = 0; i < 200 && !first.down; i++) { before = Human.runningBehaviour.currentRunSpeed; game.Do("key A", "key D"); }
         Assert.True(Human.runningBehaviour.currentRunSpeed < 0.75f * before);
         Assert.True(first.GetComponent<Animator>().GetBool("Down"));
         for (int i = 0; i < 60; i++) game.Do("key A", "key D");
@@ -70,11 +70,11 @@ public class RaceTests
     public void WinningGoesThroughTheSemifinalToTheFinalAndTheAwards()
     {
         using var game = new Game("ZO-100");
-        Round(game, 200);
+        Round(game, 230);
         Assert.Equal(2, Flow);
-        Round(game.Do("click GameMaster.OnMidgameContinueGameButtonPressed", "wait 1"), 200);
+        Round(game.Do("click GameMaster.OnMidgameContinueGameButtonPressed", "wait 1"), 230);
         Assert.Equal(3, Flow);
-        Round(game.Do("click GameMaster.OnMidgameContinueGameButtonPressed", "wait 1"), 200);
+        Round(game.Do("click GameMaster.OnMidgameContinueGameButtonPressed", "wait 1"), 230);
         var stopwatch = GameMaster.GetRaceMaster.stopwatch;
         int place = stopwatch.IndexOf(Human);
         var save = SaveData.Instance;
@@ -91,10 +91,10 @@ public class RaceTests
     public void LosingTheHeatGivesALastChanceThatLeadsToTheFinal()
     {
         using var game = new Game("ZO-100");
-        Round(game, 70, 0.25f);
+        Round(game, 100, 0.3f);
         Assert.Equal(1, Flow);
         Assert.Equal(LocaleLoader.GetString("ui.sprint100.match_lastchance"), Dialog);
-        Round(game.Do("click GameMaster.OnMidgameContinueGameButtonPressed", "wait 1"), 200);
+        Round(game.Do("click GameMaster.OnMidgameContinueGameButtonPressed", "wait 1"), 230);
         Assert.Equal(3, Flow);
     }
 
@@ -102,8 +102,8 @@ public class RaceTests
     public void LosingTheLastChanceEliminatesThePlayer()
     {
         using var game = new Game("ZO-100");
-        Round(game, 70, 0.25f);
-        Round(game.Do("click GameMaster.OnMidgameContinueGameButtonPressed", "wait 1"), 70, 0.25f);
+        Round(game, 100, 0.3f);
+        Round(game.Do("click GameMaster.OnMidgameContinueGameButtonPressed", "wait 1"), 100, 0.3f);
         Assert.Equal(-1, Flow);
         Assert.Equal(GameFlowManager.FlowStatus.PostGame, GameFlowManager.CurrentFlowStatus);
         Assert.True(GameFlowManager.instance.fixture.tryagainButton.activeSelf);

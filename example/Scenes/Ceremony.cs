@@ -130,7 +130,6 @@ public static partial class Scenes
         CeremonyLabel("Done", done, "ui.trainer.done");
         CeremonyButton("Accept", done, "ui.ok");
         var failed = B.Obj("TrainingFailed", canvas, null, false);
-        CeremonyLabel("Failed", failed, "ui.trainer.failed");
 
         // the tap help for a new player: a finger on each run button in turn
         var fingersGroup = B.Obj("FingerTapping", canvas);

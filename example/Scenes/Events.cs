@@ -121,6 +121,13 @@ public static partial class Scenes
             ("startGun", B.Sound("StartGun", p.master)), ("modeSelectionScene", "ZO-DisciplineSelector"), ("awardScene", "ZO-Awards"),
             ("currentGameMode", mode), ("slowMotionChangeRate", 0.05f), ("iaManager", p.ia), ("goAwardScene", goAwards), ("loadingPanel", loading),
             ("players", p.players));
+        foreach (var (id, call) in new (EventTriggerType, UnityEngine.Events.UnityAction<BaseEventData>)[] {
+            (EventTriggerType.PointerDown, d => p.gameMaster.ActionInputPressed()), (EventTriggerType.PointerUp, d => p.gameMaster.ActionInputReleased()) })
+        {
+            var entry = new EventTrigger.Entry { eventID = id };
+            entry.callback.AddListener(call);
+            trigger.triggers.Add(entry);
+        }
         B.Add<TrackLayout>(p.master, ("MainTrack", p.track));
         p.raceMaster = B.Add<RaceMaster>(p.master, ("StartingLinePos", startLine.transform), ("matchRounds", matchRounds), ("maxFailures", maxFailures),
             ("cp", p.panel), ("faultSounds", faultSounds));
@@ -259,7 +266,7 @@ public static partial class Scenes
     // to about a third, where the speed it allows (~70%) spends no more than it regains.
     static ControlPanel ControlPanelValues(ControlPanel cp)
     {
-        B.Set(cp, "cuttime", 3f);
+        cp.cuttime = 3;
         cp.accelerationCurveRunning = B.Curve(0, 1, 0.25f, 0.8f, 1, 0.3f);
         cp.learningCurveRunning = B.Curve(0, 0.9f, 1, 1);
         cp.decelerationCurvePenalty = B.Curve(0, 0.5f, 1, 1);

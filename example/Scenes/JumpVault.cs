@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 public static partial class Scenes
 {
-    // Long jump: a 30 m runway from x 10 to the board at x 40, the take-off zone the last 4 m before it, the pit
+    // Long jump: the runway from x 10 to the board at x 40, the take-off zone the last 4 units before it, the pit
     // behind it (1.8 units a metre, as ZombieState reads the mark); five attempts.
     [Scene("ZO-JumpNewArt")]
     static void LongJump()
@@ -20,7 +20,6 @@ public static partial class Scenes
         p.start.transform.GetChild(0).position = new Vector3(10, -1, 0);
         Retitle(p.uiManager.dataBoardLeft, "DistanceBoard", "ui.distance");
 
-        DbgHook(p.master);
         var board = B.Obj("Board", p.track, 40, -1);
         var dust = B.Add<ParticleSystem>(B.Obj("Dust", p.track, 40, -1));
         B.Add<ParticleSystemRenderer>(dust.gameObject);
@@ -45,7 +44,6 @@ public static partial class Scenes
         p.start.transform.GetChild(0).position = new Vector3(10, -1, 0);
         Retitle(p.uiManager.dataBoardLeft, "HeightBoard", "ui.height");
 
-        DbgHook(p.master);
         var human = p.players[0];
         var go = human.gameObject;
         B.Set(human.runningBehaviour, "minRunSpeed", 3f);
@@ -56,7 +54,7 @@ public static partial class Scenes
         var pit = B.Obj("Pit", p.track, 40, 0);
         var mat = B.Obj("Mat", pit, 42, -1);
         var vault = B.Add<ZombieVault>(go, ("boxCollider", go.GetComponent<BoxCollider2D>()), ("polePrefabMecanim", Pole("PoleMecanim", p.prefabs)),
-            ("polePrefabPhys", Pole("PolePhys", p.prefabs)), ("jumpDirection", new Vector2(0.2f, 1)), ("runToJumpMultiplier", 1f),
+            ("polePrefabPhys", Pole("PolePhys", p.prefabs)), ("jumpDirection", new Vector2(0.2f, 1)), ("runToJumpMultiplier", 1.15f),
             ("zombiePlace", go.transform), ("stop", mat.transform));
         B.Set(human, "vaultingBehaviour", vault);
 
@@ -83,7 +81,6 @@ public static partial class Scenes
     }
 
     // The pole left behind: a falling body (the one let go in the air) or the one dropped when running through.
-    static void DbgHook(GameObject g) { var t = System.Type.GetType("Dbg"); if (t != null && System.Environment.GetEnvironmentVariable("ZO_DBG") != null) g.AddComponent(t); }
     static GameObject Pole(string name, GameObject prefabs)
     {
         var pole = B.Obj(name, prefabs);

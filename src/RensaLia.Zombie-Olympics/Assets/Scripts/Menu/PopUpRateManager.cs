@@ -10,6 +10,7 @@ public class PopUpRateManager : MonoBehaviour {
 	public GameObject popup;
 
 	private OnPopupClose onClose;
+	private bool asked;	// once per ceremony: leaving the awards asks it again on its way out
 
 	void Awake () {
 		Instance = this;
@@ -18,9 +19,10 @@ public class PopUpRateManager : MonoBehaviour {
 
 	// true when it shows: then onPopupClose runs when the player closes it
 	public bool ShowPopup (OnPopupClose onPopupClose) {
-		if (SaveData.Instance.HasRated || SaveData.Instance.PlayerPlace != 0) {
+		if (SaveData.Instance.HasRated || SaveData.Instance.PlayerPlace != 0 || asked) {
 			return false;
 		}
+		asked = true;
 		onClose = onPopupClose;
 		popup.SetActive (true);
 		return true;
