@@ -1,7 +1,5 @@
 using System.IO;
-using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 // The awards ceremony, training, sharing, leaderboards, the reward timer and saved progress, played through the host.
@@ -162,19 +160,20 @@ public class CeremonyTests
     public void ProgressComesBackAfterTheGameIsStartedAgain()
     {
         using var game = new Game("ZO-Menu");
+        game.Do("click MainMenu.PlayerProfileButtonClicked", "wait 0.5", "click CharacterSelector.changeAvatarRequest", "input Zed", "wait 1",   // a new player names Robb
+            "click ProfileViewer.OpenTrainingWindowPressed", "wait 0.5", "click TrainingMaster.onTapTrainer", "key A", "key D", "wait 11");
+        game.Start("ZO-Settings");
+        game.Do("click SettingsGameMaster.SwitchMusicButtonClicked");
         var save = SaveData.Instance;
-        save.CurrentZombiePlayer = ZombieState.ZombieNames.Kat;
-        save.PlayerName = "Zed";
+        var zombie = save.CurrentZombiePlayer;
         save.PlayerStats.gameStats.allDisciplines[0].goldMedals = 1;   // as a won 100 m leaves them
         save.GetDisciplineTimes(GameMaster.GameMode.sprint100).bestTime = 11.5f;
-        game.Do("click MainMenu.SettingsButtonClicked", "wait 0.5", "click SettingsGameMaster.SwitchMusicButtonClicked");
-        game.Start("ZO-Training");
-        game.Do("click TrainingMaster.onTapTrainer", "key A", "key D", "wait 11");
+        save.Save();
         game.Start("ZO-Profile");
         game.Do("show");
         Assert.Contains("  PlayerName: Zed", game.Lines);
         save = SaveData.Instance;
-        Assert.Equal(ZombieState.ZombieNames.Kat, save.CurrentZombiePlayer);
+        Assert.True(save.HasSelectedCharacter && save.CurrentZombiePlayer == zombie);
         Assert.Equal(1, save.PlayerStats.gameStats.allDisciplines[0].goldMedals);
         Assert.Equal(11.5f, save.GetDisciplineTimes(GameMaster.GameMode.sprint100).bestTime);
         Assert.True(save.TrainingCompletation > 0 && !save.FirstTrainingFreeEnable && save.HasFingerTapped);

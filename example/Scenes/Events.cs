@@ -103,7 +103,11 @@ public static partial class Scenes
         else
         {
             var timeWindow = B.Obj("TimeWindow", fixtureObj);
-            p.fixture = B.Add<UIFixture>(fixtureObj, ("preGame", B.Obj("PreGame", fixtureObj)), ("midGame", B.Obj("MidGame", fixtureObj)),
+            var preGame = B.Obj("PreGame", fixtureObj);
+            var bracket = new GameObject[4];    // the round about to be run: heats, last chance, semifinal, final
+            for (int i = 0; i < 4; i++) bracket[i] = Popup("Bracket" + i, preGame, "runs.run_" + i);
+            p.fixture = B.Add<UIFixture>(fixtureObj, ("preGame", preGame), ("fixturePregame", B.Add<fullfixture>(preGame, ("roundBase", bracket[0]),
+                ("lastChance", bracket[1]), ("semiFinal", bracket[2]), ("grandFinalSemi", bracket[3]))), ("midGame", B.Obj("MidGame", fixtureObj)),
                 ("endGame", B.Obj("EndGame", fixtureObj)), ("readyGame", B.Obj("ReadyGame", fixtureObj)), ("faultGame", B.Obj("FaultGame", fixtureObj)),
                 ("zombieHelp", B.Obj("ZombieHelp", fixtureObj)), ("timewindow", timeWindow),
                 ("continueButton", B.UI<Button>("ContinueButton", fixtureObj).gameObject), ("tryagainButton", B.UI<Button>("TryAgainButton", fixtureObj).gameObject),

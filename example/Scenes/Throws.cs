@@ -12,7 +12,7 @@ public static partial class Scenes
         cp.throwPowerJavelin = 4.5f; cp.consumeJavelinRatio = 1; cp.decelerateThrowSpeed = 3;
         var zombie = Thrower(p, 0.25f);
         p.uiManager.dataBoardLeft.dataNameText.GetComponent<LocalizedText>().localeStringCode = "ui.distance";
-        var javelin = Thrown("Javelin", p, ThrownObjectBehaviour.ThrownObjectType.Javelin, zombie);
+        var javelin = Thrown("Javelin", ThrownObjectBehaviour.ThrownObjectType.Javelin, zombie);
         B.Set(zombie, "javelin", javelin);
         B.Set(p.cameraFollow, "javelinTarget", javelin.transform);
         var birds = new bird[3];
@@ -44,7 +44,7 @@ public static partial class Scenes
         p.start.transform.GetChild(0).position = new Vector3(1.5f, -1, 0);
         var zombie = Thrower(p, 0);
         p.uiManager.dataBoardLeft.dataNameText.GetComponent<LocalizedText>().localeStringCode = "ui.distance";
-        var hammer = Thrown("Hammer", p, ThrownObjectBehaviour.ThrownObjectType.Hammer, zombie);
+        var hammer = Thrown("Hammer", ThrownObjectBehaviour.ThrownObjectType.Hammer, zombie);
         B.Add<Animator>(hammer.gameObject);
         B.Set(zombie, "hammer", hammer);
         B.Set(p.cameraFollow, "hammerTarget", hammer.transform);
@@ -75,7 +75,7 @@ public static partial class Scenes
     }
 
     // A javelin or hammer: its sprite, trigger box (birds look for the tag), dust at its tip and tail.
-    static ThrownObjectBehaviour Thrown(string name, EventParts p, ThrownObjectBehaviour.ThrownObjectType type, ZombieThrow zombie)
+    static ThrownObjectBehaviour Thrown(string name, ThrownObjectBehaviour.ThrownObjectType type, ZombieThrow zombie)
     {
         var go = B.Obj(name, null, "ThrowObjet");
         go.transform.position = zombie.transform.position;

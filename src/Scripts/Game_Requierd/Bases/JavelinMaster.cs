@@ -142,7 +142,7 @@ public class JavelinMaster : EventMaster {
 				
 			if (humanPlayer.throwingBehaviour.javelin.landed) {
 				humanPlayer.currentThrowStage = ZombieState.ThrowStage.Land;
-				if (humanPlayer.position.x > 30f) {
+				if (humanPlayer.position.x > 30f || humanPlayer.onFault) {
 					lastRoundDistance = 0f;
 				} else {
 					lastRoundDistance = Mathf.Max (0, humanPlayer.throwingBehaviour.javelin.transform.position.x - 30f);
