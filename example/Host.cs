@@ -13,6 +13,11 @@ public static class Host
     public static void Start(string scene, string dataFolder = null)
     {
         Engine.Reset();
+        if (scene == "ZO-Training")
+        {   // training is reached through the menu or the profile, where the reward timer decides
+            Engine.Print("ZO-Training starts from the menu's trainer or the profile; starting at ZO-Menu");
+            scene = "ZO-Menu";
+        }
         Application.persistentDataPath = dataFolder ?? Environment.GetEnvironmentVariable("ZO_DATA") ?? Application.persistentDataPath;
         SaveData.Forget();
         Engine.SceneBuilder = Scenes.Load;

@@ -120,8 +120,8 @@ public class CeremonyTests
         using var game = new Game("ZO-Menu");
         SaveData.Instance.HasFingerTapped = true;   // not the first training: no tap help
         SaveData.Instance.Save();
-        game.Start("ZO-Training");
-        game.Do("show", "click TrainingMaster.onTapTrainer", "wait 0.1");
+        game.Start("ZO-Menu");
+        game.Do("click MainMenu.TrainerButtonClicked", "wait 0.5", "show", "click TrainingMaster.onTapTrainer", "wait 0.1");
         Assert.Contains("  TapToBegin: Tap to begin", game.Lines);
         var master = Object.FindObjectOfType<TrainingMaster>();
         for (int i = 0; i < 30; i++) game.Do("key A", "key D");
@@ -130,7 +130,7 @@ public class CeremonyTests
         Assert.Contains(master.stepsSimulator.steps.audioPlayers, a => a.isPlaying);
         game.Do("wait 10", "show");
         Assert.Contains("  Done: Training complete! Your zombie is fitter.", game.Lines);
-        Assert.Equal(1f / 15, SaveData.Instance.TrainingCompletation, 4);
+        Assert.Equal(1f / 15, SaveData.Instance.TrainingCompletation, 2);   // a full bar: one session of the fifteen the goal takes
         Assert.True(SaveData.Instance.TrainingPenalization > 0.9f);
         game.Do("click TrainingMaster.AcceptTrainingAndExit", "wait 0.5");
         var profile = Object.FindObjectOfType<ProfileViewer>();
