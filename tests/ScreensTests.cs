@@ -75,13 +75,4 @@ public class ScreensTests
         game.Do("wait 0.1");
         Assert.Equal(1500f / 1800f, Object.FindObjectOfType<ScrollRect>().horizontalNormalizedPosition, 4);
     }
-
-    [Fact]
-    public void LoadingWithNoSceneAskedGoesToTheMenu()
-    {
-        using var game = new Game("ZO-Loading");
-        game.Do("wait 1");
-        Assert.Contains("warning: Loading: no scene to load, going to ZO-Menu", game.Lines);
-        Assert.Contains("scene ZO-Menu", game.Lines);
-    }
 }

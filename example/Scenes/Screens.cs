@@ -111,6 +111,6 @@ public static partial class Scenes
     {
         Build.Add<Camera>(Build.Obj("Main Camera", null, "MainCamera"));
         ScreensLabel("Loading", Build.Obj("Canvas"), "ui.loading");
-        Build.Add<LoadingScene>(Build.Obj("LoadingScene"), ("delayBetweenScenes", 0.5f), ("defaultScene", "ZO-Menu"));
+        Build.Add<LoadingScene>(Build.Obj("LoadingScene"), ("delayBetweenScenes", 0.5f));
     }
 }

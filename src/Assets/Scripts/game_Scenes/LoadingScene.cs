@@ -5,7 +5,6 @@ using System.Collections;
 public class LoadingScene : MonoBehaviour {
 
 	public float delayBetweenScenes = 0.5f;
-	public string defaultScene = "ZO-Menu";
 
 	void Start () {
 		StartCoroutine (LoadLevelAfter (delayBetweenScenes));
@@ -14,11 +13,6 @@ public class LoadingScene : MonoBehaviour {
 	public IEnumerator LoadLevelAfter (float delay) {
 		yield return new WaitForSeconds (delay);
 
-		string levelname = SaveData.Instance.InBetweenScenesLoadScene;
-		if (string.IsNullOrEmpty (levelname)) {
-			Log.W ("Loading: no scene to load, going to " + defaultScene);
-			levelname = defaultScene;
-		}
-		Application.LoadLevel (levelname);
+		Application.LoadLevel (SaveData.Instance.InBetweenScenesLoadScene);
 	}
 }

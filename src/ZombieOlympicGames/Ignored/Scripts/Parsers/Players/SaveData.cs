@@ -154,13 +154,7 @@ public class SaveData
 		data.folder = Application.persistentDataPath;
 		string path = Path.Combine (data.folder, FileName);
 		if (File.Exists (path)) {
-			try {
-				FromJson (JsonNode.Parse (File.ReadAllText (path)), typeof(SaveData), data);
-			} catch (Exception e) {
-				Log.E ("SaveData: " + path + " could not be read, starting a new game (" + e.Message + ")");
-				data = new SaveData ();
-				data.folder = Application.persistentDataPath;
-			}
+			FromJson (JsonNode.Parse (File.ReadAllText (path)), typeof(SaveData), data);
 		}
 		return data;
 	}
