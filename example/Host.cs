@@ -13,9 +13,10 @@ public static class Host
     public static void Start(string scene, string dataFolder = null)
     {
         Engine.Reset();
-        if (scene == "ZO-Training")
-        {   // training is reached through the menu or the profile, where the reward timer decides
-            Engine.Print("ZO-Training starts from the menu's trainer or the profile; starting at ZO-Menu");
+        if (scene == "ZO-Training" || scene == "ZO-Awards" || scene == "ZO-Loading")
+        {   // training is reached through the menu or the profile, where the reward timer decides;
+            // the awards only after an event, the loading scene only on the way to another scene
+            Engine.Print(scene + (scene == "ZO-Training" ? " starts from the menu's trainer or the profile" : " is reached only from another screen") + "; starting at ZO-Menu");
             scene = "ZO-Menu";
         }
         Application.persistentDataPath = dataFolder ?? Environment.GetEnvironmentVariable("ZO_DATA") ?? Application.persistentDataPath;

@@ -83,6 +83,7 @@ public class JumpVaultTests
         Assert.Contains("  Height2: 3.50m -", game.Lines);
     }
 
+    // A weak vault and a false start each fail the height.
     [Fact]
     public void PoleVaultWeakVaultKnocksTheBar()
     {
@@ -91,6 +92,12 @@ public class JumpVaultTests
         Assert.Contains("  Trainer: You knocked the bar down!", game.Lines);
         Assert.Contains("  Height1: 3.00m X", game.Lines);
         Assert.Contains("  Mark: 0.00m", game.Lines);
+        // a false start is a failed attempt too, however good the vault: the same height again
+        game.Do("click GameMaster.OnMidgameContinueGameButtonPressed", "wait 0.3", "key A");
+        game.Do(Attempt(42, 1));
+        Assert.Contains("  Height1: 3.00m XX", game.Lines);
+        game.Do("click GameMaster.OnMidgameContinueGameButtonPressed", "wait 0.5", "show");
+        Assert.Equal("  HeightBoard value: 3.00m", game.Lines.Last(l => l.StartsWith("  HeightBoard value: ")));
     }
 
     // Three faults at a height (here: standing still) end the event; the place goes to the awards.

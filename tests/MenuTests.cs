@@ -129,12 +129,14 @@ public class MenuTests
         Chosen(game, "ZO-Menu", progress: true);
         TrainingMaster.hasTrained = true; // back from a training that took it from 0.2 to 0.5
         TrainingMaster.lastTrainingCompletation = 0.2f;
-        game.Do("click MainMenu.PlayerProfileButtonClicked", "wait 0.1", "click ProfileViewer.OpenTrainingWindowPressed", "show");
+        game.Do("click MainMenu.PlayerProfileButtonClicked", "wait 0.1", "show", "click ProfileViewer.OpenTrainingWindowPressed", "show");
         Assert.Equal((0.44f, 0.65f), (Bar("speedBar"), Bar("speedBarImprove"))); // Robb's 0.3, then 0.2 and 0.5 of the way to 1
         game.Do("click ProfileViewer.OpenAdPressed", "show", "click ProfileViewer.OpenMedalsButtonClicked", "wait 0.1");
         Assert.Contains("  PlayerName: Zed", game.Lines);
         Assert.Contains("  Country: English", game.Lines);
-        Assert.Contains(game.Lines, l => l.StartsWith("  WaitText: Next training session in 01:59:"));
+        // the training window is shown only while open: the show after opening it, not those before and after the ad
+        Assert.Single(game.Lines, l => l.StartsWith("  WaitText: Next training session in 01:59:"));
+        Assert.Contains("  TrainingTitle: Train your zombie", game.Lines);
         Assert.Contains("  NoVideoText: No video available now. Try again later.", game.Lines);
         Assert.Contains("scene ZO-Medals", game.Lines);
     }

@@ -114,6 +114,7 @@ public static partial class Scenes
         var notifications = MenuPanel("NotificationsPanel", canvas, ("NotificationText", "ui.notification.ask"), ("NotificationYes", "ui.yes"), ("NotificationNo", "ui.no"));
         var noVideo = MenuPanel("NoVideoPanel", canvas, ("NoVideoText", "ui.novideo"), ("NoVideoOk", "ui.ok"));
         var window = MenuPanel("TrainingWindow", canvas, ("VideoButton", "ui.watchvideo"), ("CancelButton", "ui.cancel"));
+        window.SetActive(false); // the scene holds it closed: ProfileViewer opens it as a popup
         var faces = new Image[8];
         for (int i = 0; i < 8; i++)
             faces[i] = B.Add<Image>(B.Obj("Face" + i, window), ("sprite", Sprite.Create(new Texture2D(64, 64, TextureFormat.RGB24, false), new Rect(0, 0, 64, 64), Vector2.zero)));

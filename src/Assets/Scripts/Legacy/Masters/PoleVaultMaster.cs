@@ -190,7 +190,7 @@ public class PoleVaultMaster : EventMaster
 			case ZombieState.VaultStage.Land:
 				if (!gameended)
 				{
-					if (playerOffSet.position.x < laneLength - 1f || !jumpedEnought || playerCrossedBar)
+					if (playerOffSet.position.x < laneLength - 1f || !jumpedEnought || playerCrossedBar || humanPlayer.onFault)
 					{
 						if (!failFlag)
 						{
