@@ -52,7 +52,7 @@ public static class Host
                 default: Engine.Print("unknown command: " + parts[0]); break;
             }
         }
-        catch (Exception e) when (e is ArgumentException || e is InvalidOperationException || e is FormatException)
+        catch (Exception e) when (e is ArgumentException || e is InvalidOperationException || e is FormatException || e is InvalidCastException)
         {
             Engine.Print("cannot: " + e.Message);
         }
@@ -79,7 +79,8 @@ public static class Host
             .FirstOrDefault() ?? throw new ArgumentException("no public method " + words[0]);
         var ps = method.GetParameters();
         object[] values = ps.Select(p => words.Length > 1 ? Convert(words[1], p.ParameterType) : p.HasDefaultValue ? p.DefaultValue : Default(p.ParameterType)).ToArray();
-        method.Invoke(target, values);
+        try { method.Invoke(target, values); }
+        catch (TargetInvocationException e) { Debug.LogException(e); }  // as Unity logs an exception thrown by a button's call
     }
 
     static object Convert(string text, Type type) =>

@@ -5,10 +5,10 @@ public class ActionButtonScript : UnityEngine.UI.Button {
     private bool pressed;
 
     private void LateUpdate() {
-        if (!interactable) {
+        if (!interactable && !pressed) {
             return;
         }
-        if (IsPressed()) {
+        if (IsPressed() && interactable) {
             if (!pressed) {
                 pointerPressed();
             }

@@ -208,7 +208,7 @@ public class LocaleLoader : MonoBehaviour {
 
     public static string NumberToOrdinal(int number) {
         string result = number.ToString();
-        switch (result[result.Length - 1]) {
+        switch (number % 100 / 10 == 1 ? '0' : result[result.Length - 1]) {
             case '1':
                 result += currentLocaleLanguageOrdinalEndings["1"].ToString();
                 break;

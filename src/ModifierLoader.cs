@@ -34,7 +34,7 @@ public class ModifierLoader {
         public float getVMPP(int charVel, int charRes, int charAgi, int charStr)
         {
             int sum = vel + res + agi + str;
-            return charVel*vel/sum + charRes*res/sum + charAgi*agi/sum + charStr*str/sum;
+            return charVel*vel/(float)sum + charRes*res/(float)sum + charAgi*agi/(float)sum + charStr*str/(float)sum;
         }
     }
 

@@ -138,11 +138,11 @@ public static partial class Scenes
         B.Add<FingerTapping>(fingersGroup, ("fingers", fingers), ("leftTap", B.UI<Image>("LeftFinger", fingers).gameObject),
             ("rightTap", B.UI<Image>("RightFinger", fingers).gameObject), ("tapTime", 0.25f));
 
-        // a tap every 0.15 s or faster counts whole, one a second or slower nothing; the pace falls faster when it is high
+        // a tap every 0.15 s or faster counts whole (1/60 of the bar), one a second or slower nothing; the pace falls faster when it is high
         B.Add<TrainingMaster>(B.Obj("TrainingMaster"), ("loadingPanel", loading), ("backScene", "ZO-Profile"),
             ("hudStamina", stamina), ("hudCountDown", clock), ("animator", animator), ("worldFloor", floor),
             ("trainingCompletedInfo", done), ("trainingFailedInfo", failed), ("title", title), ("countDown", B.Add<CountDown>(countDown)),
-            ("trainingIncreaseFactor", 1f), ("speedIncreaseFactor", 6f), ("speedDecreaseFactor", 1f), ("maxSpeed", 2f), ("maxTime", 10),
+            ("trainingIncreaseFactor", 1f / 60), ("speedIncreaseFactor", 0.1f), ("speedDecreaseFactor", 1f), ("maxSpeed", 2f), ("maxTime", 10),
             ("btnLeft", left), ("btnRight", right), ("confettis", confettis), ("stepsSimulator", sfx),
             ("trainingCurveGoal", B.Curve(0, 0, 1, 1)), ("tapRatioCurve", B.Curve(0, 1, 0.15f, 1, 1, 0)),
             ("decelerationCurve", B.Curve(0, 0.5f, 1, 1)), ("trainerIntro", intro), ("trainer", trainer));

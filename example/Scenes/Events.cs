@@ -55,14 +55,14 @@ public static partial class Scenes
         var ui = B.Obj("UIManager", p.canvas);
         B.Add<EventSystem>(ui);
         var statusBox = B.UI<Image>("StatusBox", p.canvas).gameObject;
-        var time = Board("TimeBoard", statusBox, -300, "ui.time");
-        var speed = Board("SpeedBoard", statusBox, 300, "ui.speed");
+        var time = Board("TimeBoard", statusBox, -300);
+        var speed = Board("SpeedBoard", statusBox, 300);
         p.hud = B.Obj("HUD", p.canvas);
         var run = B.Obj("RunningControls", p.hud);
         var runButtons = new[] { B.UI<Button>("LeftRunButton", run), B.UI<Button>("RightRunButton", run) };
         var action = B.Obj("ActionControls", p.hud);
         var actionButton = B.UI<ActionButtonScript>("ActionButton", action);
-        var trigger = B.Add<EventTrigger>(action);
+        var trigger = B.Add<EventTrigger>(action);  // the button's own script calls the action; EventMaster.EventEnd lets go through this
         p.uiManager = B.Add<UIManager>(ui, ("dataBoardLeft", time), ("dataBoardRight", speed),
             ("runningControls", B.Add<HUDGroupManager>(run, ("runButtons", runButtons))),
             ("actionControls", B.Add<HUDGroupManager>(action, ("buttons", new Button[] { actionButton }))),
@@ -118,7 +118,7 @@ public static partial class Scenes
 
         // the GameMaster and the players
         p.master = B.Obj("GameMaster");
-        var faultSounds = new AudioSource[maxFailures + 1];
+        var faultSounds = new AudioSource[maxFailures];
         for (int i = 0; i < faultSounds.Length; i++) faultSounds[i] = B.Sound("FaultSound" + i, p.master);
         p.players = new ZombieState[playerCount];
         p.gameMaster = B.Add<GameMaster>(p.master, ("cp", p.panel), ("downCount", downCount), ("faultAnimator", faultAnim), ("counterAnimator", counter),
@@ -181,12 +181,12 @@ public static partial class Scenes
         return state;
     }
 
-    // DataBoard.SetTitle keeps the title but writes only the value: the title label is localised by itself.
-    static DataBoard Board(string name, GameObject parent, float x, string title)
+    // A HUD board: its title and value are written by the event's master (DataBoard.SetTitle / SetTime ...).
+    static DataBoard Board(string name, GameObject parent, float x)
     {
         var go = B.UI<Image>(name, parent).gameObject;
         go.GetComponent<RectTransform>().anchoredPosition = new Vector2(x, -40);
-        return B.Add<DataBoard>(go, ("dataNameText", Label(name + " title", go, title)), ("dataText", B.Text(name + " value", go)));
+        return B.Add<DataBoard>(go, ("dataNameText", B.Text(name + " title", go)), ("dataText", B.Text(name + " value", go)));
     }
 
     static HUDGroupManager Gauge(string name, GameObject parent, float max)

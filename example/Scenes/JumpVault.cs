@@ -18,7 +18,7 @@ public static partial class Scenes
         B.Set(p.players[0].jumpingBehaviour, "finalJumpAngle", 22f);
         B.Set(p.players[0].jumpingBehaviour, "landAnim", 0f);
         p.start.transform.GetChild(0).position = new Vector3(10, -1, 0);
-        Retitle(p.uiManager.dataBoardLeft, "DistanceBoard", "ui.distance");
+        Rename(p.uiManager.dataBoardLeft, "DistanceBoard");
 
         var board = B.Obj("Board", p.track, 40, -1);
         var dust = B.Add<ParticleSystem>(B.Obj("Dust", p.track, 40, -1));
@@ -35,14 +35,14 @@ public static partial class Scenes
     {
         var p = EventScene(GameMaster.GameMode.poleVault, 1, true, Heights.heights.Length, 3);
         var cp = p.panel;
-        cp.consumeVaultRatio = 1; cp.vaultPower = 1; cp.vaultPowerDuration = 1.2f; cp.vaultGravity = 12;
+        cp.consumeVaultRatio = 1; cp.vaultPower = 1; cp.vaultPowerDuration = 1f; cp.vaultGravity = 12;
         cp.vaultStartPos = 28; cp.startJumpPos = 31;
         // the power bar: full after ~1 s of holding (later heights: a shorter peak)
         cp.powerCurveEasy = B.Curve(0, 0, 0.5f, 0.6f, 1, 1, 1.5f, 0.7f, 2, 0.4f, 5, 0.2f);
         cp.powerCurveMedium = B.Curve(0, 0, 0.8f, 1, 1.2f, 0.6f, 2, 0.3f, 5, 0.2f);
         cp.powerCurveHard = B.Curve(0, 0, 0.7f, 1, 1, 0.5f, 5, 0.1f);
         p.start.transform.GetChild(0).position = new Vector3(10, -1, 0);
-        Retitle(p.uiManager.dataBoardLeft, "HeightBoard", "ui.height");
+        Rename(p.uiManager.dataBoardLeft, "HeightBoard");
 
         var human = p.players[0];
         var go = human.gameObject;
@@ -91,12 +91,11 @@ public static partial class Scenes
         return pole;
     }
 
-    // The HUD's left board shows the event's own figure: its name and its title's key.
-    static void Retitle(DataBoard board, string name, string key)
+    // The HUD's left board shows the event's own figure, named after it.
+    static void Rename(DataBoard board, string name)
     {
         board.gameObject.name = name;
         board.dataNameText.gameObject.name = name + " title";
         board.dataText.gameObject.name = name + " value";
-        board.dataNameText.GetComponent<LocalizedText>().localeStringCode = key;
     }
 }

@@ -11,7 +11,6 @@ public static partial class Scenes
         var cp = p.panel;
         cp.throwPowerJavelin = 4.5f; cp.consumeJavelinRatio = 1; cp.decelerateThrowSpeed = 3;
         var zombie = Thrower(p, 0.25f);
-        p.uiManager.dataBoardLeft.dataNameText.GetComponent<LocalizedText>().localeStringCode = "ui.distance";
         var javelin = Thrown("Javelin", ThrownObjectBehaviour.ThrownObjectType.Javelin, zombie);
         B.Set(zombie, "javelin", javelin);
         B.Set(p.cameraFollow, "javelinTarget", javelin.transform);
@@ -43,7 +42,6 @@ public static partial class Scenes
         cp.rotationToHammerVelocity = 0.04f;
         p.start.transform.GetChild(0).position = new Vector3(1.5f, -1, 0);
         var zombie = Thrower(p, 0);
-        p.uiManager.dataBoardLeft.dataNameText.GetComponent<LocalizedText>().localeStringCode = "ui.distance";
         var hammer = Thrown("Hammer", ThrownObjectBehaviour.ThrownObjectType.Hammer, zombie);
         B.Add<Animator>(hammer.gameObject);
         B.Set(zombie, "hammer", hammer);

@@ -1,8 +1,8 @@
 // Stand-in for the Amanda library's reward timer (Java com.rentevio.amanda.reward.RewardsManager), reached through
 // the Android bridge. It keeps, in a file of the data folder (Application.persistentDataPath): the next reward's
 // instant (UTC), the HoursBetweenRewards given to init, and whether reward notifications are on. Times go back to
-// Amanda.cs as milliseconds from 1970-01-01 of the local clock, because Amanda.cs turns them into a DateTime and
-// compares that with DateTime.Now. No notification is ever posted, so the game is never opened from one.
+// Amanda.cs as milliseconds since 1970-01-01 UTC, as Java's clock gives them. No notification is ever posted, so
+// the game is never opened from one.
 using System;
 using System.Globalization;
 using System.IO;
@@ -34,16 +34,16 @@ namespace com.rentevio.amanda.reward {
 				hoursBetweenRewards.ToString (CultureInfo.InvariantCulture), notifications.ToString () });
 		}
 
-		static long LocalEpochMillis () {
-			DateTime local = nextUtc.HasValue ? nextUtc.Value.ToLocalTime () : new DateTime (1970, 1, 1);
-			return (local.Ticks - new DateTime (1970, 1, 1).Ticks) / TimeSpan.TicksPerMillisecond;
+		static long EpochMillis () {
+			DateTime utc = nextUtc.HasValue ? nextUtc.Value : new DateTime (1970, 1, 1);
+			return (utc.Ticks - new DateTime (1970, 1, 1).Ticks) / TimeSpan.TicksPerMillisecond;
 		}
 
 		static long Restart () {
 			Load ();
 			nextUtc = DateTime.Now.ToUniversalTime ().AddHours (hoursBetweenRewards);
 			Save ();
-			return LocalEpochMillis ();
+			return EpochMillis ();
 		}
 
 		// The full set-up from RewardManager: the first reward comes HoursBetweenRewards after the first start.
@@ -71,7 +71,7 @@ namespace com.rentevio.amanda.reward {
 
 		public static long ResetReward (AndroidJavaObject activity, bool b) { return Restart (); }
 		public static long ConsumeReward (AndroidJavaObject activity, bool b) { return Restart (); }
-		public static long GetTimeNextReward (AndroidJavaObject activity, bool b) { Load (); return LocalEpochMillis (); }
+		public static long GetTimeNextReward (AndroidJavaObject activity, bool b) { Load (); return EpochMillis (); }
 
 		public static bool GameOpenFromRewardNotification (AndroidJavaObject activity) { return false; }
 		public static int GetCoinsEarned (AndroidJavaObject activity) { return 0; }

@@ -10,5 +10,6 @@ namespace UnityEngine.Events
         readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) => calls.Add(call);
         public void Invoke(T0 arg0) { foreach (var c in calls.ToArray()) c(arg0); }
+        public void RemoveAllListeners() => calls.Clear();
     }
 }

@@ -38,6 +38,8 @@ public class ZombieJump : MonoBehaviour {
     //Componentes
     private ZombieState myState;
     public BoxCollider2D collisionBox;
+
+    private bool jumpKeyDown;   // S pulsada desde el ultimo paso de fisica: no todos los frames tienen FixedUpdate
     
 
     void Awake()
@@ -108,6 +110,12 @@ public class ZombieJump : MonoBehaviour {
             }
         }
         
+    void Update()
+    {
+        if (Input.GetKeyDown(KeyCode.S))
+            jumpKeyDown = true;
+    }
+
     void FixedUpdate()
     {
         if (Debug.isDebugBuild)
@@ -123,7 +131,7 @@ public class ZombieJump : MonoBehaviour {
 			//Salto de vallas
 			if(GameMaster.CheckModeStatus(GameMaster.GameMode.hurdling110, GameMaster.GameState.Playing) &&  grounded && myState.AIControlled == false && !jumping)
 			{
-                if (GameMaster.GetMiddleInputPressed(true) || Input.GetKeyDown(KeyCode.S))
+                if (GameMaster.GetMiddleInputPressed(true) || jumpKeyDown)
 				{
 					Jump();
 				}
@@ -188,6 +196,7 @@ public class ZombieJump : MonoBehaviour {
 				transform.position = pos;
 			}
 		}
+        jumpKeyDown = false;
     }
 
     public void ColisionConValla()

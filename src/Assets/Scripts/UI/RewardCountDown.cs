@@ -12,13 +12,13 @@ public class RewardCountDown : MonoBehaviour {
     void Update () {
         var calculatedTime = Amanda.GetTimeNextReward();
 
-        if (System.DateTime.Now.CompareTo(calculatedTime) > 0)
+        if (System.DateTime.UtcNow.CompareTo(calculatedTime) > 0)
         {
             btnTxt.text = "Claim Reward";
         }
         else 
         {
-            var time = calculatedTime - System.DateTime.Now;
+            var time = calculatedTime - System.DateTime.UtcNow;
             btnTxt.text = TimeUtils.FormatTimeSpanToHHMMSS(time);
         }
     }

@@ -280,6 +280,8 @@ public class UIdialog : MonoBehaviour {
                 dialog.fontSize = 64;
                 face.sprite = happy.sprite;
                 dialog.GetComponent<LocalizedText>().localeStringCode = "ui." + GameMaster.CurrentGameMode.ToString().ToLower() + ".match_win.bronze";
+                notification.SetActive(false);
+				win = true;
                 break;
             default:
                 dialog.fontSize = 50;

@@ -80,7 +80,7 @@ public class MainMenu : AbstractGameMaster {
 
 			Application.LoadLevel(gameScene);
 		} else {
-			SaveData.Instance.nextSceneToLoad = "ZO-100";
+			SaveData.Instance.nextSceneToLoad = gameScene;
 			Application.LoadLevel(charSelector);
 		}
 	}

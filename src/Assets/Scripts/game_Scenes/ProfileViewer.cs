@@ -321,6 +321,7 @@ public class ProfileViewer : AbstractGameMaster {
 		SoundManager.Instance.playButtonSFXAsync();
 		closeTopPopup();
 		SaveData.Instance.WantNotifications = true;
+		Amanda.setShowRewardNotification (true);
 	}
 
 	public void deactivateNotificationClicked() {

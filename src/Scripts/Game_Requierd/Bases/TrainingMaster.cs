@@ -123,7 +123,7 @@ public class TrainingMaster : AbstractGameMaster {
 
 	public void UpdateBarAndSpeeds(){
 		tapsDif = Time.realtimeSinceStartup - lastPressed;
-		trainingCompletation += tapRatioCurve.Evaluate(tapsDif / 1f) * trainingIncreaseFactor * Time.deltaTime;
+		trainingCompletation += tapRatioCurve.Evaluate(tapsDif / 1f) * trainingIncreaseFactor;
 		accelerate = true;
 	}
 
@@ -239,7 +239,7 @@ public class TrainingMaster : AbstractGameMaster {
 		if (!trainingComplete) {
 
 			if (accelerate) {
-				speed += speedIncreaseFactor * tapRatioCurve.Evaluate (tapsDif / 1f) * Time.deltaTime;
+				speed += speedIncreaseFactor * tapRatioCurve.Evaluate (tapsDif / 1f);
 				accelerate = false;
 			} else {
 				speed -= decelerationCurve.Evaluate (speed / maxSpeed) * speedDecreaseFactor * Time.deltaTime;

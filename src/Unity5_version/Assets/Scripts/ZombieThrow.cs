@@ -37,7 +37,7 @@ public class ZombieThrow : MonoBehaviour {
 //  ***********************************
 
 	public float throwAngleRatio { // between zero and one
-		get { return (currentThrowAngle - minThrowAngle) / maxThrowAngle;
+		get { return (currentThrowAngle - minThrowAngle) / (maxThrowAngle - minThrowAngle);
 		}
 	}
 	

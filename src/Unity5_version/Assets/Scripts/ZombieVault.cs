@@ -124,7 +124,7 @@ public class ZombieVault : MonoBehaviour {
 				if ((GameMaster.GetMiddleInput||Input.GetKey(KeyCode.S))) {
 					if(canJump){	//Empieza a bajar la Curva si está en su punto
 						correctJump = true;
-						vaultPowerProgress = Mathf.MoveTowards(vaultPowerProgress,5,Time.fixedDeltaTime / vaultPowerDuration);
+						vaultPowerProgress = Mathf.MoveTowards(vaultPowerProgress,5,Time.deltaTime / vaultPowerDuration);
 						vaultPower = actualCurve.Evaluate(vaultPowerProgress);
 						runSpeedAtVault = myState.runningBehaviour.currentRunSpeed;
 						myState.runningBehaviour.currentMode = ZombieRun.RunMode.Locked;
@@ -167,7 +167,7 @@ public class ZombieVault : MonoBehaviour {
 				if ((GameMaster.GetMiddleInput|| Input.GetKey(KeyCode.S))) {	//Mientras se mantiene el botón, si ha empezado el vault, sigue subiendo la curva
 					if(myState.zombieAnimator.startedVault){
 						if(startedvault){
-							vaultPowerProgress = Mathf.MoveTowards(vaultPowerProgress,5,Time.fixedDeltaTime / vaultPowerDuration);
+							vaultPowerProgress = Mathf.MoveTowards(vaultPowerProgress,5,Time.deltaTime / vaultPowerDuration);
 							vaultPower = actualCurve.Evaluate(vaultPowerProgress);
 						}
 					}
@@ -230,11 +230,13 @@ public class ZombieVault : MonoBehaviour {
 
 	public void SetCurve(int round){
 	
+		jumpPosition = 34.5f;
 		if (round<3) {
-			jumpPosition = 34.5f;
 			actualCurve = vaultPowerCurveEasy;
 		} else if (round < 6) {
 			actualCurve = vaultPowerCurveMedium;
+		} else {
+			actualCurve = vaultPowerCurveHard;
 		}
 
 	}

@@ -35,7 +35,7 @@ public class Amanda
     {
         DateTime dateTime = Amanda.GetTimeNextReward();
         string empty = string.Empty;
-        if (DateTime.Now.CompareTo(dateTime) > 0)
+        if (DateTime.UtcNow.CompareTo(dateTime) > 0)
         {
             return true;
         }
@@ -46,13 +46,13 @@ public class Amanda
     {
         DateTime dateTime = Amanda.GetTimeNextReward();
         string empty = string.Empty;
-        if (DateTime.Now.CompareTo(dateTime) > 0)
+        if (DateTime.UtcNow.CompareTo(dateTime) > 0)
         {
             empty = "00:00:00";
         }
         else
         {
-            TimeSpan timer = dateTime - DateTime.Now;
+            TimeSpan timer = dateTime - DateTime.UtcNow;
             empty = TimeUtils.FormatTimeSpanToHHMMSS(timer);
         }
         return empty;
@@ -201,7 +201,7 @@ public class Amanda
 
     public static string GetExternalSDPath()
     {
-        if ((Application.platform != RuntimePlatform.Android) && (Application.platform != RuntimePlatform.IPhonePlayer))
+        if (Application.platform != RuntimePlatform.Android)
         {
             return	Application.persistentDataPath;
         }
@@ -212,7 +212,7 @@ public class Amanda
 
     public static string GetFolderToWrite()
     {
-        if ((Application.platform != RuntimePlatform.Android) && (Application.platform != RuntimePlatform.IPhonePlayer))
+        if (Application.platform != RuntimePlatform.Android)
         {
             return Application.persistentDataPath;
         }
@@ -294,10 +294,12 @@ public class Amanda
             countAdsRunning++;
             if (countAdsRunning >= 3) {
                 if (showVideo) {
-                    AdsManager.Instance.ShowInterstitial(callback);
+                    if (!AdsManager.Instance.ShowInterstitial(callback))
+                        callback();
                     Log.D("AdsManager: Showing a video onRoundEnd()");
                 } else {
-                    AdsManager.Instance.ShowInterstitial(callback);
+                    if (!AdsManager.Instance.ShowInterstitial(callback))
+                        callback();
                     Log.D("AdsManager: Showing an interstitial onRoundEnd()");
                 }
                 countAdsRunning = 0;
@@ -308,10 +310,12 @@ public class Amanda
             countAdsThrowing++;
             if (countAdsThrowing >= 4) {
                 if (showVideo) {
-                    AdsManager.Instance.ShowInterstitial(callback);
+                    if (!AdsManager.Instance.ShowInterstitial(callback))
+                        callback();
                     Log.D("AdsManager: Showing a video onRoundEnd()");
                 } else {
-                    AdsManager.Instance.ShowInterstitial(callback);
+                    if (!AdsManager.Instance.ShowInterstitial(callback))
+                        callback();
                     Log.D("AdsManager: Showing an interstitial onRoundEnd()");
                 }
                 countAdsThrowing = 0;

@@ -272,11 +272,7 @@ public class PoleVaultMaster : EventMaster
 		humanPlayer.vaultingBehaviour.faultCount++;
 		if (faultSounds != null && faultSounds.Length > 0)
 		{
-			SoundManager.Instance.playSFX(faultSounds[faultCount]);
-			if (faultCount > faultSounds.Length)
-			{
-				faultCount = 0;
-			}
+			SoundManager.Instance.playSFX(faultSounds[(faultCount - 1) % faultSounds.Length]);
 		}
 	}
 

@@ -247,6 +247,7 @@ public class RaceMaster : EventMaster
 			pauseTime = 0f;
 			stopwatch.Clear();
 
+			fingerTapping = false;
 			if (currentRound < 1 && gameMaster.currentGameMode == GameMaster.GameMode.sprint100)
 			{
 				DisciplineTimes dt = SaveData.Instance.GetDisciplineTimes(GameMaster.instance.currentGameMode);

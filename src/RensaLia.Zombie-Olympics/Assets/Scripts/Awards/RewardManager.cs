@@ -46,6 +46,7 @@ public class RewardManager : MonoBehaviour {
 
 		} else {
 			Destroy(this.gameObject);
+			return;
 		}
 
 		// from localization file

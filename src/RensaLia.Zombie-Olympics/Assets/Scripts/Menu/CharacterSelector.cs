@@ -61,9 +61,9 @@ public class CharacterSelector : AbstractGameMaster
 				}
 			}
 		}
-		playerName.text = SaveData.Instance.PlayerName;
 		country.text = LocaleLoader.instance.getActualLanguage();
 		ChangeStatsZombie (charIndex);
+		playerName.text = SaveData.Instance.PlayerName;
 		SoundManager.Instance.playMusic( SoundManager.Instance.characterMenuMusic);
 	}
 	
@@ -81,6 +81,7 @@ public class CharacterSelector : AbstractGameMaster
 		playerName.interactable = true;
 		playerName.text = LocaleLoader.GetString ("ui.inputname");
 		playerName.ActivateInputField ();
+		playerName.onEndEdit.RemoveAllListeners();
 		playerName.onEndEdit.AddListener(delegate {
 			OnEndEditName();
 		});

@@ -55,7 +55,7 @@ public class ZombieSkeletonAnimator : MonoBehaviour
                 break;
         }
 
-        if (GameMaster.CurrentGameMode == GameMaster.GameMode.sprint100)
+        if (GameMaster.CurrentGameMode == GameMaster.GameMode.sprint100 || (zombistate.currentName == ZombieState.ZombieNames.Gary && GameMaster.RunningEvent))
         {
             switch (zombistate.currentName)
             {

@@ -101,6 +101,7 @@ public class DataBoard : MonoBehaviour {
 	}
 	
 	private void UpdateUI(){
+		dataNameText.text = dataName;
 		dataText.text = data;
 	}
 }

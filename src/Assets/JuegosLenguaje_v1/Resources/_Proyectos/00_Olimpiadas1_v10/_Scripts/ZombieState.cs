@@ -227,13 +227,14 @@ public class ZombieState : MonoBehaviour {
 		case GameMaster.GameMode.javelinThrow:
 			if (throwingBehaviour) {
 				throwingBehaviour.throwPower = panel.throwPowerJavelin;
+				throwingBehaviour.decelerateThrowSpeed = panel.decelerateThrowSpeed;
+				throwingBehaviour.learningCurve = panel.learningCurveRunning;
 			}
 			runningBehaviour.acceleration = panel.acceleration100;
 			runningBehaviour.deceleration = panel.deceleration100;
 			runningBehaviour.maxRunSpeed = panel.maxRunSpeed100;
 			runningBehaviour.accelerationCurve = panel.accelerationCurveRunning;
-			throwingBehaviour.decelerateThrowSpeed = panel.decelerateThrowSpeed;
-			throwingBehaviour.learningCurve = runningBehaviour.learningCurve = panel.learningCurveRunning;
+			runningBehaviour.learningCurve = panel.learningCurveRunning;
 			runningBehaviour.decelerationCurve = panel.decelerationCurvePenalty;			
 			break;
 		case GameMaster.GameMode.hammerThrow:
