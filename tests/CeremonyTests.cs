@@ -138,9 +138,20 @@ public class CeremonyTests
         Assert.True(profile.powerBarImprove.rectTransform.localScale.x > profile.powerBar.rectTransform.localScale.x);
     }
 
+    // on a device nine hours ahead of UTC: the timer counts in UTC, as the reward library does
     [Fact]
     public void AfterTheFreeFirstTrainingTheTrainerButtonLeadsToTheCountdownEvenAfterARestart()
     {
+        string zone = System.Environment.GetEnvironmentVariable("TZ");
+        System.Environment.SetEnvironmentVariable("TZ", "Asia/Tokyo");
+        System.TimeZoneInfo.ClearCachedData();
+        try { CountdownAfterTheFreeFirstTraining(); }
+        finally { System.Environment.SetEnvironmentVariable("TZ", zone); System.TimeZoneInfo.ClearCachedData(); }
+    }
+
+    static void CountdownAfterTheFreeFirstTraining()
+    {
+        Assert.Equal(9, System.TimeZoneInfo.Local.BaseUtcOffset.TotalHours);
         using var game = new Game("ZO-Menu");
         Assert.Contains(game.Lines, l => l.StartsWith(Android + "reward.RewardsManager.init(") && l.Contains(", 2, 2, 1, 7, 0)"));
         SaveData.Instance.CurrentZombiePlayer = ZombieState.ZombieNames.Robb;

@@ -69,6 +69,7 @@ public class JumpVaultTests
     }
 
     // Cleared: the mark is the height, the table marks it; skipping the next height brings the one after.
+    // After an attempt at the seventh height (5.60 m) the vault takes the hard power curve.
     [Fact]
     public void PoleVaultClearedHeightIsTheMarkAndSkipGoesOn()
     {
@@ -81,6 +82,14 @@ public class JumpVaultTests
         game.Do(Attempt(42, 1));
         Assert.Contains("  HeightBoard value: 4.00m", game.Lines);
         Assert.Contains("  Height2: 3.50m -", game.Lines);
+        game.Do("click SkipRound.Skip");
+        game.Do(Attempt(42, 0.8f));
+        game.Do("click SkipRound.Skip");
+        game.Do(Attempt(42, 0.8f));
+        Assert.Contains("  HeightBoard value: 5.60m", game.Lines);
+        game.Do("click GameMaster.OnMidgameContinueGameButtonPressed", "wait 0.5");
+        var vault = UnityEngine.Object.FindObjectOfType<ZombieVault>();
+        Assert.Same(vault.vaultPowerCurveHard, vault.actualCurve);
     }
 
     // A weak vault and a false start each fail the height.

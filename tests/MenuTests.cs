@@ -87,7 +87,9 @@ public class MenuTests
         game.Do("click MainMenu.PlayGameButtonClicked", "wait 0.1", "click CharacterSelector.buttonNextPressed", "show");
         Assert.Contains("  PlayerName: Bones", game.Lines);
         Assert.Equal(0.6f, Bar("resistanceBar"));
-        game.Do("click CharacterSelector.changeAvatarRequest", "input Zed the Magnificent", "wait 0.1");
+        // asked twice (a second tap on the name), one edit is saved once
+        game.Do("click CharacterSelector.changeAvatarRequest", "click CharacterSelector.changeAvatarRequest", "input Zed the Magnificent", "wait 0.1");
+        Assert.Single(game.Lines, l => l.StartsWith("Avatar changed to"));
         Assert.Equal(("Zed the Ma", Bones), (SaveData.Instance.PlayerName, SaveData.Instance.CurrentZombiePlayer));
         Assert.Equal("ZO-100", SaveData.Instance.InBetweenScenesLoadScene);
         Assert.Contains("scene ZO-Loading", game.Lines);

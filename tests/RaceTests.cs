@@ -66,6 +66,21 @@ public class RaceTests
         Assert.Contains(hurdles, h => h.senda > 0 && h.poss < 2 && !h.down);
     }
 
+    // The jump key jumps in whatever frame it falls, with or without a physics step (55 frames apart: every offset).
+    [Fact]
+    public void TheJumpKeyJumpsInAnyFrame()
+    {
+        using var game = new Game("ZO-110");
+        game.Do("click GameMaster.OnPreGameStartGameButtonPressed", "wait 5.5");
+        for (int i = 0; i < 6; i++)
+        {
+            game.Do("key S");
+            Assert.True(Human.jumpingBehaviour.jumping);
+            game.Do("wait 0.0167");
+            for (int j = 0; j < 13; j++) game.Do("key A", "key D");
+        }
+    }
+
     [Fact]
     public void WinningGoesThroughTheSemifinalToTheFinalAndTheAwards()
     {

@@ -131,7 +131,7 @@ public class ZombieJump : MonoBehaviour {
 			//Salto de vallas
 			if(GameMaster.CheckModeStatus(GameMaster.GameMode.hurdling110, GameMaster.GameState.Playing) &&  grounded && myState.AIControlled == false && !jumping)
 			{
-                if (GameMaster.GetMiddleInputPressed(true) || jumpKeyDown)
+                if (GameMaster.GetMiddleInputPressed(true) || Input.GetKeyDown(KeyCode.S) || jumpKeyDown)
 				{
 					Jump();
 				}
