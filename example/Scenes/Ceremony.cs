@@ -6,20 +6,10 @@ using B = global::Build;
 // ZO-Awards (the podium after an event) and ZO-Training (ten seconds of tapping with the coach).
 public static partial class Scenes
 {
-    static readonly string[] CeremonyDisciplines = { "sprint100", "sprint400", "hurdling110", "longjump", "polevault", "javelinthrow", "hammerthrow" };
-
-    static Text CeremonyLabel(string name, GameObject parent, string key, bool active = true)
-    {
-        var text = B.Text(name, parent);
-        B.Add<LocalizedText>(text.gameObject, ("localeStringCode", key));
-        if (!active) text.gameObject.SetActive(false);
-        return text;
-    }
-
     static GameObject CeremonyButton(string name, GameObject parent, string key, bool active = true)
     {
         var button = B.UI<Button>(name, parent).gameObject;
-        CeremonyLabel(name + " label", button, key);
+        Label(name + " label", button, key);
         if (!active) button.SetActive(false);
         return button;
     }
@@ -37,7 +27,7 @@ public static partial class Scenes
     static void Awards()
     {
         var loading = CeremonyFrame(out var canvas);
-        CeremonyLabel("Title", canvas, "ui.awards.title");
+        Label("Title", canvas, "ui.awards.title");
 
         // the podium: each step holds the eight zombies (ZombieNames order), the one from SaveData is shown
         var podium = B.Obj("Podium", canvas);
@@ -53,11 +43,11 @@ public static partial class Scenes
         var third = Step("Third");
 
         var disciplines = new GameObject[7];
-        for (int i = 0; i < 7; i++) disciplines[i] = CeremonyLabel("Discipline " + CeremonyDisciplines[i], canvas, "disciplines." + CeremonyDisciplines[i], false).gameObject;
+        for (int i = 0; i < 7; i++) disciplines[i] = Label("Discipline " + Disciplines[i], canvas, "disciplines." + Disciplines[i], false).gameObject;
         // the player's medal by place; a fourth place or lower is no medal
         var medals = new GameObject[4];
         var medalKeys = new[] { "medal.gold", "medal.silver", "medal.bronze", "ui.awards.nomedal" };
-        for (int i = 0; i < 4; i++) medals[i] = CeremonyLabel("Medal", canvas, medalKeys[i], false).gameObject;
+        for (int i = 0; i < 4; i++) medals[i] = Label("Medal", canvas, medalKeys[i], false).gameObject;
 
         // the buttons: continue, share, leaderboards (shown after a new best) and "play again" with the discipline's name
         var buttons = B.Obj("Buttons", canvas);
@@ -69,11 +59,11 @@ public static partial class Scenes
         // LoadDiscipline's order: 100, 110, long jump, javelin, 400, hammer, pole vault
         var again = new GameObject[7];
         var againOrder = new[] { 0, 2, 3, 5, 1, 6, 4 };
-        for (int i = 0; i < 7; i++) again[i] = CeremonyButton("Again " + CeremonyDisciplines[againOrder[i]], buttons, "ui.awards.restart", false);
+        for (int i = 0; i < 7; i++) again[i] = CeremonyButton("Again " + Disciplines[againOrder[i]], buttons, "ui.awards.restart", false);
 
         // the share panel: the picture that is shared (score, logo), its own buttons
         var share = B.Obj("SharePanel", canvas, null, false);
-        CeremonyLabel("ShareTitle", share, "ui.awards.share.title");
+        Label("ShareTitle", share, "ui.awards.share.title");
         var shareButtons = B.Obj("ShareButtons", share);
         CeremonyButton("ShareClose", shareButtons, "ui.back");
         CeremonyButton("ShareSend", shareButtons, "ui.share_button");
@@ -82,7 +72,7 @@ public static partial class Scenes
             ("googleMarketLogo", B.UI<Image>("GooglePlayLogo", share).gameObject), ("itunesMarketLogo", B.UI<Image>("AppStoreLogo", share).gameObject));
 
         var rate = B.Obj("RatePopup", canvas);
-        CeremonyLabel("RateMessage", rate, "ui.awards.rate");
+        Label("RateMessage", rate, "ui.awards.rate");
         CeremonyButton("Rate", rate, "ui.rate");
         CeremonyButton("Later", rate, "ui.awards.later");
         B.Add<PopUpRateManager>(B.Obj("PopUpRateManager", canvas), ("popup", rate));
@@ -109,7 +99,7 @@ public static partial class Scenes
         var confettis = B.Obj("Confettis", null, null, false);
         B.Add<ParticleSystem>(confettis);
 
-        var title = CeremonyLabel("Title", canvas, "ui.training", false).gameObject;
+        var title = Label("Title", canvas, "ui.training", false).gameObject;
         var staminaGroup = B.Obj("TrainingBar", canvas, null, false);
         var left = B.UI<Button>("LeftRunButton", staminaGroup);
         var right = B.UI<Button>("RightRunButton", staminaGroup);
@@ -122,19 +112,19 @@ public static partial class Scenes
         B.Text("Time", countDown);
 
         var intro = B.Obj("TrainerIntro", canvas, null, false);
-        CeremonyLabel("TrainerSays", intro, "ui.trainer.intro");
-        CeremonyLabel("TapToBegin", intro, "ui.trainer.tap");
+        Label("TrainerSays", intro, "ui.trainer.intro");
+        Label("TapToBegin", intro, "ui.trainer.tap");
         var trainer = B.UI<Image>("Trainer", canvas).gameObject;
         trainer.SetActive(false);
         var done = B.Obj("TrainingCompleted", canvas, null, false);
-        CeremonyLabel("Done", done, "ui.trainer.done");
+        Label("Done", done, "ui.trainer.done");
         CeremonyButton("Accept", done, "ui.ok");
         var failed = B.Obj("TrainingFailed", canvas, null, false);
 
         // the tap help for a new player: a finger on each run button in turn
         var fingersGroup = B.Obj("FingerTapping", canvas);
         var fingers = B.Obj("Fingers", fingersGroup);
-        CeremonyLabel("FingersHelp", fingers, "ui.trainer.fingers");
+        Label("FingersHelp", fingers, "ui.trainer.fingers");
         B.Add<FingerTapping>(fingersGroup, ("fingers", fingers), ("leftTap", B.UI<Image>("LeftFinger", fingers).gameObject),
             ("rightTap", B.UI<Image>("RightFinger", fingers).gameObject), ("tapTime", 0.25f));
 

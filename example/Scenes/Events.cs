@@ -202,10 +202,12 @@ public static partial class Scenes
         return go;
     }
 
-    static Text Label(string name, GameObject parent, string key)
+    // A label showing localised text (LocalizedText fills it from locale.json when enabled).
+    static Text Label(string name, GameObject parent, string key, bool active = true)
     {
         var t = B.Text(name, parent);
         B.Add<LocalizedText>(t.gameObject, ("localeStringCode", key));
+        if (!active) t.gameObject.SetActive(false);
         return t;
     }
 

@@ -4,19 +4,11 @@ using UnityEngine.UI;
 
 public static partial class Scenes
 {
-    // A label showing localised text (LocalizedText fills it from locale.json when enabled).
-    static Text MenuLabel(string name, GameObject parent, string key)
-    {
-        var t = B.Text(name, parent);
-        B.Add<LocalizedText>(t.gameObject, ("localeStringCode", key));
-        return t;
-    }
-
     static GameObject MenuPanel(string name, GameObject parent, params (string name, string key)[] labels)
     {
         var panel = B.Obj(name, parent);
         B.Add<Image>(panel);
-        foreach (var (n, key) in labels) MenuLabel(n, panel, key);
+        foreach (var (n, key) in labels) Label(n, panel, key);
         return panel;
     }
 
@@ -67,10 +59,10 @@ public static partial class Scenes
         var zombie = B.Obj("MenuZombie", null, 0, 0);
         B.Add<cameraMenu>(GameObject.FindWithTag("MainCamera"), ("playerTarget", zombie.transform));
         foreach (var (n, key) in new[] { ("PlayButton", "ui.play"), ("TrainingButton", "ui.training"), ("ProfileButton", "ui.profile"), ("SettingsButton", "ui.settings") })
-            B.Add<Button>(MenuLabel(n, canvas, key).gameObject);
+            B.Add<Button>(Label(n, canvas, key).gameObject);
         var trainer = B.Obj("Trainer", canvas);
         B.Add<TrainerMenuManager>(trainer, ("hand", B.Obj("Hand", trainer)), ("handAngle", new Vector3(0, 0, 30)));
-        MenuLabel("TrainerText", trainer, "ui.trainingavaliable");
+        Label("TrainerText", trainer, "ui.trainingavaliable");
         var exit = MenuPanel("ExitPanel", canvas, ("ExitText", "ui.exit"), ("ExitYes", "ui.yes"), ("ExitNo", "ui.no"));
         var notification = MenuPanel("NotificationPanel", canvas, ("NotificationText", "ui.notification.ask"), ("NotificationYes", "ui.yes"), ("NotificationNo", "ui.no"));
         B.Add<MainMenu>(B.Obj("MainMenu", canvas), ("loadingPanel", loading), ("hasBackScene", false), ("exitPanel", exit),
@@ -99,8 +91,8 @@ public static partial class Scenes
         var sure = MenuPanel("AreYouSurePanel", canvas, ("AreYouSureText", "ui.areyousure"), ("AcceptButton", "ui.ok"), ("CancelButton", "ui.cancel"));
         var bars = MenuBars(canvas, "Bar");
         B.Add<CharacterSelector>(B.Obj("CharacterSelector", canvas), ("loadingPanel", loading), ("areyousurePanel", sure),
-            ("btnAccept", B.Add<Button>(MenuLabel("BtnAccept", canvas, "ui.ok").gameObject)),
-            ("btnExit", B.Add<Button>(MenuLabel("BtnExit", canvas, "ui.back").gameObject)),
+            ("btnAccept", B.Add<Button>(Label("BtnAccept", canvas, "ui.ok").gameObject)),
+            ("btnExit", B.Add<Button>(Label("BtnExit", canvas, "ui.back").gameObject)),
             ("characters", MenuZombies(B.Obj("Zombies"))), ("country", B.Text("Country", canvas)),
             ("playerName", B.UI<InputField>("PlayerName", canvas)), ("powerBar", bars[0]), ("speedBar", bars[1]),
             ("resistanceBar", bars[2]), ("technicalBar", bars[3]), ("selfesteemBar", bars[4]));
@@ -123,7 +115,7 @@ public static partial class Scenes
         var bars = MenuBars(canvas, "Bar");
         var improve = MenuBars(canvas, "BarImprove", false);
         foreach (var (n, key) in new[] { ("GoButton", "ui.go"), ("MedalsButton", "ui.medals"), ("ChangeButton", "ui.change") })
-            B.Add<Button>(MenuLabel(n, canvas, key).gameObject);
+            B.Add<Button>(Label(n, canvas, key).gameObject);
         B.Add<ProfileViewer>(B.Obj("ProfileViewer", canvas), ("loadingPanel", loading), ("notificationsPanel", notifications),
             ("noVideoPanel", noVideo), ("lights", B.Obj("Lights")), ("trainingButton", trainingButton), ("trainingWindow", window),
             ("waittext", B.Text("WaitText", window)), ("trainingTitleText", B.Text("TrainingTitle", window)),

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 // ZO-Medals, ZO-Settings, ZO-DisciplineSelector and ZO-Loading.
 public static partial class Scenes
 {
-    static readonly string[] ScreensDisciplines = { "sprint100", "sprint400", "hurdling110", "longjump", "polevault", "javelinthrow", "hammerthrow" };
+    static readonly string[] Disciplines = { "sprint100", "sprint400", "hurdling110", "longjump", "polevault", "javelinthrow", "hammerthrow" };
 
     // What every menu screen holds: the camera (cameraMenu on the menu's backdrop), the canvas whose top ad space
     // AdSpaceController sizes, and the loading panel. Returns the canvas's layout, the screen's content.
@@ -23,19 +23,12 @@ public static partial class Scenes
         return layout.gameObject;
     }
 
-    static Text ScreensLabel(string name, GameObject parent, string key)
-    {
-        var text = Build.Text(name, parent);
-        Build.Add<LocalizedText>(text.gameObject, ("localeStringCode", key));
-        return text;
-    }
-
     // A button, with its localised label if it has a key.
     static GameObject ScreensButton(string name, GameObject parent, string key = null)
     {
         var button = Build.UI<Image>(name, parent).gameObject;
         Build.Add<Button>(button);
-        if (key != null) ScreensLabel(name + " label", button, key);
+        if (key != null) Label(name + " label", button, key);
         return button;
     }
 
@@ -43,22 +36,22 @@ public static partial class Scenes
     static void MedalsScreen()
     {
         var ui = ScreensFrame(out var loading);
-        ScreensLabel("Title", ui, "ui.medals");
+        Label("Title", ui, "ui.medals");
         var table = Build.Obj("Table", ui);
         foreach (var (name, key) in new[] { ("Gold", "medal.gold"), ("Silver", "medal.silver"), ("Bronze", "medal.bronze"), ("Points", "ui.points") })
-            ScreensLabel(name, table, key);
-        int n = ScreensDisciplines.Length;
+            Label(name, table, key);
+        int n = Disciplines.Length;
         Text[] gold = new Text[n], silver = new Text[n], bronze = new Text[n], total = new Text[n];
         for (int i = 0; i < n; i++)
         {
-            var row = Build.Obj("Row " + ScreensDisciplines[i], table);
-            ScreensLabel(ScreensDisciplines[i], row, "disciplines." + ScreensDisciplines[i]);
-            gold[i] = Build.Text(ScreensDisciplines[i] + " gold", row);
-            silver[i] = Build.Text(ScreensDisciplines[i] + " silver", row);
-            bronze[i] = Build.Text(ScreensDisciplines[i] + " bronze", row);
-            total[i] = Build.Text(ScreensDisciplines[i] + " points", row);
+            var row = Build.Obj("Row " + Disciplines[i], table);
+            Label(Disciplines[i], row, "disciplines." + Disciplines[i]);
+            gold[i] = Build.Text(Disciplines[i] + " gold", row);
+            silver[i] = Build.Text(Disciplines[i] + " silver", row);
+            bronze[i] = Build.Text(Disciplines[i] + " bronze", row);
+            total[i] = Build.Text(Disciplines[i] + " points", row);
         }
-        ScreensLabel("Total", table, "ui.totalpoints");
+        Label("Total", table, "ui.totalpoints");
         var totalPoints = Build.Text("Total points", table);
         ScreensButton("Back", ui, "ui.back");
         Build.Add<Medals>(Build.Obj("Medals"), ("loadingPanel", loading), ("backScene", "ZO-Profile"),
@@ -69,7 +62,7 @@ public static partial class Scenes
     static void SettingsScreen()
     {
         var ui = ScreensFrame(out var loading);
-        ScreensLabel("Title", ui, "ui.settings");
+        Label("Title", ui, "ui.settings");
         // the switches' labels are the script's to fill
         var music = Build.Text("Music", ScreensButton("MusicButton", ui));
         var sound = Build.Text("Sound", ScreensButton("SoundButton", ui));
@@ -87,16 +80,16 @@ public static partial class Scenes
     static void DisciplineSelectorScreen()
     {
         var ui = ScreensFrame(out var loading);
-        ScreensLabel("Title", ui, "ui.choosediscipline");
+        Label("Title", ui, "ui.choosediscipline");
         var scroll = Build.UI<Image>("Scroll", ui).gameObject;
         Build.Add<ScrollRect>(scroll);
         // the list: one button every 300 units, the content as wide as the last one's place
         var content = Build.UI<Image>("Content", scroll).rectTransform;
-        content.sizeDelta = new Vector2(300 * (ScreensDisciplines.Length - 1), 400);
-        var buttons = new RectTransform[ScreensDisciplines.Length];
+        content.sizeDelta = new Vector2(300 * (Disciplines.Length - 1), 400);
+        var buttons = new RectTransform[Disciplines.Length];
         for (int i = 0; i < buttons.Length; i++)
         {
-            buttons[i] = ScreensButton(ScreensDisciplines[i], content.gameObject, "disciplines." + ScreensDisciplines[i]).GetComponent<RectTransform>();
+            buttons[i] = ScreensButton(Disciplines[i], content.gameObject, "disciplines." + Disciplines[i]).GetComponent<RectTransform>();
             buttons[i].anchoredPosition = new Vector2(300 * i, 0);
         }
         Build.Add<LeaderboardsButtonController>(ScreensButton("Leaderboards", ui, "ui.leaderboards"));
@@ -110,7 +103,7 @@ public static partial class Scenes
     static void LoadingScreen()
     {
         Build.Add<Camera>(Build.Obj("Main Camera", null, "MainCamera"));
-        ScreensLabel("Loading", Build.Obj("Canvas"), "ui.loading");
+        Label("Loading", Build.Obj("Canvas"), "ui.loading");
         Build.Add<LoadingScene>(Build.Obj("LoadingScene"), ("delayBetweenScenes", 0.5f));
     }
 }
