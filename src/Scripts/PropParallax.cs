@@ -34,7 +34,7 @@ public class PropParallax : MonoBehaviour
         {
             // Figure out what is our original position, and what position we aim for
             Vector2 origin = parent.position;
-            Vector2 target = (cameraTarget != null) ? (Vector2)cameraTarget.position : (Vector2)Camera.main.transform.position;
+            Vector2 target = (cameraTarget != null) ? cameraTarget.position : Camera.main.transform.position;
 
             // Use Vector2.Lerp unclamped instead of not to allow this parallax effect to go beyond the stop source trajectory
             Vector2 parallaxTrajectory = Utilities.UnclampedLerp(origin, target, parallaxAmount);

@@ -9,7 +9,7 @@ public class RaceSimulator : MonoBehaviour {
     void Start () {
         if (GameMaster.RunningEvent)
         {
-            currentRacer = base.gameObject.GetComponent<RaceMaster>();
+            currentRacer = gameObject.GetComponent<RaceMaster>();
         }
     }
 
@@ -98,7 +98,7 @@ public class RaceSimulator : MonoBehaviour {
     {
         List<KeyValuePair<ZombieState.ZombieNames, float>> res = new List<KeyValuePair<ZombieState.ZombieNames, float>>();
 
-        float humanLastMark = me.roundTimes[(int)GameMaster.instance.currentEventMaster.currentRound];
+        float humanLastMark = me.roundTimes[GameMaster.instance.currentEventMaster.currentRound];
 
         for (int Index = 0; Index < System.Enum.GetValues(typeof(ZombieState.ZombieNames)).Length; Index++)
         {

@@ -44,11 +44,11 @@ public class ZombieAnimator : MonoBehaviour {
 				animator.ResetTrigger ("StartRun");
 				animator.ResetTrigger ("EndRun");
 				animator.ResetTrigger ("HurdleJump");
-				transform.localPosition = (Vector3)multiLaneOffset;
+				transform.localPosition = multiLaneOffset;
 				break;
 			case GameMaster.GameMode.longJump:
 				animator.SetTrigger ("ReadyLongJump");
-				transform.localPosition = (Vector3)singleLaneOffset;
+				transform.localPosition = singleLaneOffset;
 				break;
 			case GameMaster.GameMode.poleVault:
 				animator.ResetTrigger("PoleLift");
@@ -56,12 +56,12 @@ public class ZombieAnimator : MonoBehaviour {
 				animator.ResetTrigger("PoleVaultFail");
 				animator.ResetTrigger("PoleRelease");
 				animator.SetTrigger("ReadyVault");
-				transform.localPosition = (Vector3)poleVaultOffset;
+				transform.localPosition = poleVaultOffset;
 				break;
 			case GameMaster.GameMode.javelinThrow:
 				animator.ResetTrigger("ThrowJavelin");
 				animator.SetTrigger ("ReadyJavelin");
-				transform.localPosition = (Vector3)singleLaneOffset;
+				transform.localPosition = singleLaneOffset;
 				break;
 			case GameMaster.GameMode.hammerThrow:
 				animator.ResetTrigger("ReadyVault");
@@ -70,7 +70,7 @@ public class ZombieAnimator : MonoBehaviour {
 				animator.ResetTrigger("ThrowHammer");
 				animator.ResetTrigger("FailHammer");
 				animator.SetTrigger ("ReadyHammer");
-				transform.localPosition = (Vector3)singleLaneOffset;
+				transform.localPosition = singleLaneOffset;
 				break;
 			}
 		}

@@ -60,7 +60,7 @@ public class ThrownObjectBehaviour : MonoBehaviour
         if (followGrabTarget && grabTarget && !GameMaster.isPaused)
         {
             Vector2 offsetPosition = Quaternion.Euler(0, 0, grabAngle) * grabOffset;
-            transform.position = (Vector3)grabTarget.position + (Vector3)offsetPosition;
+            transform.position = grabTarget.position + (Vector3)offsetPosition;
             transform.rotation = Quaternion.Euler(0, 0, grabAngle);
         }
         else if(!followGrabTarget && !landed && !GameMaster.isPaused)
@@ -230,7 +230,7 @@ public class ThrownObjectBehaviour : MonoBehaviour
     /// <param name="penalizacion"></param>
     public void Release(float power, float angle, float penalizacion)
     {
-        velocity = (Vector2)(Quaternion.Euler(0, 0, angle) * Vector2.right * power * penalizacion);
+        velocity = Quaternion.Euler(0, 0, angle) * Vector2.right * power * penalizacion;
         followGrabTarget = false;
     }
 

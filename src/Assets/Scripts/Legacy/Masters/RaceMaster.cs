@@ -48,7 +48,7 @@ public class RaceMaster : EventMaster
 
 	public void SetHurdlesBySenda()
 	{
-		Hurdle[] hurdles = FindObjectsOfType<Hurdle>() as Hurdle[];
+		Hurdle[] hurdles = FindObjectsOfType<Hurdle>();
 
 		vallasSenda0 = new Hurdle[hurdles.Length/4];
 		int k = 0;

@@ -154,12 +154,12 @@ public class DisciplineTimes
         }
         if (actual == 0)
             return -1f;
-        else return total / (float)actual;
+        else return total / actual;
     }
 
     public float getAverageTime()
     {
-        return this.totalTimes/(float)this.roundCount;
+        return this.totalTimes/this.roundCount;
     }
 
 	public float getAverageSpeed()
