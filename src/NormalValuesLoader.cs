@@ -33,7 +33,6 @@ public class NormalValuesLoader {
         Hashtable valsDiscHash = (Hashtable)valsJSON["DisciplineNormalValues"];
         Hashtable valsDiscHashAux = (Hashtable)valsDiscHash[discipline.ToString()];
 
-        float val = System.Convert.ToSingle(valsDiscHashAux["BaseValue"]);
-        return val;
+        return System.Convert.ToSingle(valsDiscHashAux["BaseValue"]);
     }
 }

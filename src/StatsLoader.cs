@@ -31,8 +31,7 @@ public class StatsLoader {
         bool success = false;
         Hashtable statsJSON = (Hashtable)JSON.JsonDecode(stats.text, ref success);
         Hashtable statsBaseFitness = (Hashtable)statsJSON["BaseFitness"];
-        Hashtable zombieStats = (Hashtable)statsBaseFitness[ZombieName];
-        return zombieStats;
+        return (Hashtable)statsBaseFitness[ZombieName];
     }
 
     public static int getZombieInitialNutrtionValues(string ZombieName)
@@ -40,8 +39,7 @@ public class StatsLoader {
         bool success = false;
         Hashtable statsJSON = (Hashtable)JSON.JsonDecode(stats.text, ref success);
         Hashtable statsBaseFitness = (Hashtable)statsJSON["BaseNutrition"];
-        int nut = System.Convert.ToInt32(statsBaseFitness[ZombieName]);
-        return nut;
+        return System.Convert.ToInt32(statsBaseFitness[ZombieName]);
     }
 
     public static int getRechargeNutritionValues(NutritionRechargeType type)
@@ -49,15 +47,13 @@ public class StatsLoader {
         bool success = false;
         Hashtable statsJSON = (Hashtable)JSON.JsonDecode(stats.text, ref success);
         Hashtable statsBaseFitness = (Hashtable)statsJSON["NutritionRecharge"];
-        int nut = System.Convert.ToInt32(statsBaseFitness[type.ToString()]);
-        return nut;
+        return System.Convert.ToInt32(statsBaseFitness[type.ToString()]);
     }
     public static int getRechargeFitnessValues(FitnessRechargeType type)
     {
         bool success = false;
         Hashtable statsJSON = (Hashtable)JSON.JsonDecode(stats.text, ref success);
         Hashtable statsBaseFitness = (Hashtable)statsJSON["FitnessRecharge"];
-        int nut = System.Convert.ToInt32(statsBaseFitness[type.ToString()]);
-        return nut;
+        return System.Convert.ToInt32(statsBaseFitness[type.ToString()]);
     }
 }

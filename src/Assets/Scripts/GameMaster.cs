@@ -172,8 +172,7 @@ public class GameMaster : AbstractGameMaster
     {        
         get
         {
-            int result = taps;         
-            return result;
+            return taps;
         }
     }
 

@@ -85,8 +85,7 @@ public class ZombieJump : MonoBehaviour {
     public void LongJump()
     {
         jumping = true;
-        Vector2 finalVelocity = new Vector2();
-        finalVelocity = (Quaternion.Euler(0, 0, finalJumpAngle) * Vector2.right) * myState.runningBehaviour.currentRunSpeed * jumpPower;
+        Vector2 finalVelocity = (Quaternion.Euler(0, 0, finalJumpAngle) * Vector2.right) * myState.runningBehaviour.currentRunSpeed * jumpPower;
         verticalSpeed = finalVelocity.y;
         myState.runningBehaviour.currentRunSpeed = finalVelocity.x;
         myState.zombieAnimator.StartLongJump();

@@ -76,9 +76,7 @@ public class ZombieRun : MonoBehaviour {
 	{
 		get
 		{
-            float intermediateMaxRunSpeed = MaxRunSpeed;
-            float result = currentRunSpeed / intermediateMaxRunSpeed;
-            return result;
+            return currentRunSpeed / MaxRunSpeed;
 		}
 	}
 

@@ -138,7 +138,6 @@ public class CharacterSelector : AbstractGameMaster
 		}
 		
 		// si alguna disciplina tiene algun record tengo que resetear todo
-		int numOfCompetitions = Enum.GetNames (typeof(DisciplinesEnumerator)).Length;
 		foreach (DisciplinesEnumerator type in Enum.GetValues(typeof(DisciplinesEnumerator))) {
 			if (SaveData.Instance.GetDisciplineTimes (type).roundCount != 0){
 				return true;

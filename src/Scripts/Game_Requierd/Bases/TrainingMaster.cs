@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using UnityEngine;
 using UnityEngine.UI;
 
 public class TrainingMaster : AbstractGameMaster {
@@ -175,8 +174,6 @@ public class TrainingMaster : AbstractGameMaster {
 	}
 
 	private float CalculateTrainingPenalization(float trainingSesionCompletation){
-		float trainingPenalization = 0;
-
 		SaveData.Instance.TrainingCompletation += trainingSesionCompletation / MaxTrainingGoal;
 
 		float trainingToAdd = 0.9f + 0.1f * trainingCurveGoal.Evaluate (SaveData.Instance.TrainingCompletation);
@@ -185,8 +182,7 @@ public class TrainingMaster : AbstractGameMaster {
 		Log.D ("trainingToAdd: " + trainingToAdd);
 		Log.D ("New TRaining completation: " + SaveData.Instance.TrainingCompletation);
 
-		trainingPenalization = trainingToAdd;
-		return trainingPenalization;
+		return trainingToAdd;
 	}
 
 	private void Train(float trainingSesionCompletation){
