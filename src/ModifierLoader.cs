@@ -61,20 +61,20 @@ public class ModifierLoader {
         Hashtable modsJSON = (Hashtable)JSON.JsonDecode (mods.text, ref success);
         Hashtable firnessModificators = (Hashtable)modsJSON ["FirnessModificators"];
 
-        Hashtable disWhatever = (Hashtable)firnessModificators ["Race100mts"];
-        race100mts = new Modifier ("Race100mts", System.Convert.ToInt32(disWhatever["Vel"]), System.Convert.ToInt32(disWhatever["Res"]), System.Convert.ToInt32(disWhatever["Agi"]), System.Convert.ToInt32(disWhatever["Str"]));
-        disWhatever = (Hashtable)firnessModificators ["Race110mts"];
-        race110mts = new Modifier ("Race110mts", System.Convert.ToInt32(disWhatever["Vel"]), System.Convert.ToInt32(disWhatever["Res"]), System.Convert.ToInt32(disWhatever["Agi"]), System.Convert.ToInt32(disWhatever["Str"]));
-        disWhatever = (Hashtable)firnessModificators ["Race400mts"];
-        race400mts = new Modifier ("Race400mts", System.Convert.ToInt32(disWhatever["Vel"]), System.Convert.ToInt32(disWhatever["Res"]), System.Convert.ToInt32(disWhatever["Agi"]), System.Convert.ToInt32(disWhatever["Str"]));
-        disWhatever = (Hashtable)firnessModificators ["LongJump"];
-        longJump = new Modifier ("LongJump", System.Convert.ToInt32(disWhatever["Vel"]), System.Convert.ToInt32(disWhatever["Res"]), System.Convert.ToInt32(disWhatever["Agi"]), System.Convert.ToInt32(disWhatever["Str"]));
-        disWhatever = (Hashtable)firnessModificators ["VaultJump"];
-        vaultJump = new Modifier ("VaultJump", System.Convert.ToInt32(disWhatever["Vel"]), System.Convert.ToInt32(disWhatever["Res"]), System.Convert.ToInt32(disWhatever["Agi"]), System.Convert.ToInt32(disWhatever["Str"]));
-        disWhatever = (Hashtable)firnessModificators ["HammerThrow"];
-        hammerThrow = new Modifier ("HammerThrow", System.Convert.ToInt32(disWhatever["Vel"]), System.Convert.ToInt32(disWhatever["Res"]), System.Convert.ToInt32(disWhatever["Agi"]), System.Convert.ToInt32(disWhatever["Str"]));
-        disWhatever = (Hashtable)firnessModificators ["JavelinThrow"];
-        javelinThrow = new Modifier ("JavelinThrow", System.Convert.ToInt32(disWhatever["Vel"]), System.Convert.ToInt32(disWhatever["Res"]), System.Convert.ToInt32(disWhatever["Agi"]), System.Convert.ToInt32(disWhatever["Str"]));
+        Hashtable disciplineModifiers = (Hashtable)firnessModificators ["Race100mts"];
+        race100mts = new Modifier ("Race100mts", System.Convert.ToInt32(disciplineModifiers["Vel"]), System.Convert.ToInt32(disciplineModifiers["Res"]), System.Convert.ToInt32(disciplineModifiers["Agi"]), System.Convert.ToInt32(disciplineModifiers["Str"]));
+        disciplineModifiers = (Hashtable)firnessModificators ["Race110mts"];
+        race110mts = new Modifier ("Race110mts", System.Convert.ToInt32(disciplineModifiers["Vel"]), System.Convert.ToInt32(disciplineModifiers["Res"]), System.Convert.ToInt32(disciplineModifiers["Agi"]), System.Convert.ToInt32(disciplineModifiers["Str"]));
+        disciplineModifiers = (Hashtable)firnessModificators ["Race400mts"];
+        race400mts = new Modifier ("Race400mts", System.Convert.ToInt32(disciplineModifiers["Vel"]), System.Convert.ToInt32(disciplineModifiers["Res"]), System.Convert.ToInt32(disciplineModifiers["Agi"]), System.Convert.ToInt32(disciplineModifiers["Str"]));
+        disciplineModifiers = (Hashtable)firnessModificators ["LongJump"];
+        longJump = new Modifier ("LongJump", System.Convert.ToInt32(disciplineModifiers["Vel"]), System.Convert.ToInt32(disciplineModifiers["Res"]), System.Convert.ToInt32(disciplineModifiers["Agi"]), System.Convert.ToInt32(disciplineModifiers["Str"]));
+        disciplineModifiers = (Hashtable)firnessModificators ["VaultJump"];
+        vaultJump = new Modifier ("VaultJump", System.Convert.ToInt32(disciplineModifiers["Vel"]), System.Convert.ToInt32(disciplineModifiers["Res"]), System.Convert.ToInt32(disciplineModifiers["Agi"]), System.Convert.ToInt32(disciplineModifiers["Str"]));
+        disciplineModifiers = (Hashtable)firnessModificators ["HammerThrow"];
+        hammerThrow = new Modifier ("HammerThrow", System.Convert.ToInt32(disciplineModifiers["Vel"]), System.Convert.ToInt32(disciplineModifiers["Res"]), System.Convert.ToInt32(disciplineModifiers["Agi"]), System.Convert.ToInt32(disciplineModifiers["Str"]));
+        disciplineModifiers = (Hashtable)firnessModificators ["JavelinThrow"];
+        javelinThrow = new Modifier ("JavelinThrow", System.Convert.ToInt32(disciplineModifiers["Vel"]), System.Convert.ToInt32(disciplineModifiers["Res"]), System.Convert.ToInt32(disciplineModifiers["Agi"]), System.Convert.ToInt32(disciplineModifiers["Str"]));
     }
 
 }

@@ -64,14 +64,14 @@ public class RaceRounds : MonoBehaviour {
 			}
 		}
 
-		List<ZombieState.ZombieNames> randomores = new List<ZombieState.ZombieNames>();
+		List<ZombieState.ZombieNames> shuffledNames = new List<ZombieState.ZombieNames>();
 		while(names.Count > 0) {
-			int ranton = Random.Range(0, names.Count);
-			randomores.Add(names[ranton]);
-			names.Remove (names[ranton]);
+			int randomIndex = Random.Range(0, names.Count);
+			shuffledNames.Add(names[randomIndex]);
+			names.Remove (names[randomIndex]);
 		}
 
-		return randomores.ToArray ();
+		return shuffledNames.ToArray ();
 	}
 
 	public void Init(ZombieState.ZombieNames playerName) {
