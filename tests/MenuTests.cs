@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Xunit;
 using static ZombieState.ZombieNames;
 
-// The start (issue 2) and the menu screens of issue 3: main menu, character selection, profile.
+// The start and the menu screens: main menu, character selection, profile.
 public class MenuTests
 {
     // a player who chose Robb, wants notifications and has used the free training (with progress: trained half way),
