@@ -75,39 +75,39 @@ public class Amanda
     public static void SubmitScoreToLeaderboard(string leaderboardID, int value)
     {
         Log.D("SubmitScoreToLeaderboard: " + leaderboardID + " -> " + value);
-        AndroidJavaClass AmandaSimpleShareClass = new AndroidJavaClass(classname);
-        AmandaSimpleShareClass.CallStatic("SubmitScoreToLeaderboard", value, leaderboardID);
+        AndroidJavaClass AmandaClass = new AndroidJavaClass(classname);
+        AmandaClass.CallStatic("SubmitScoreToLeaderboard", value, leaderboardID);
     }
 
     public static void DisplayAllLeaderboards()
     {
-        AndroidJavaClass AmandaSimpleShareClass = new AndroidJavaClass(classname);
-        AmandaSimpleShareClass.CallStatic("DisplayAllLeaderboards");
+        AndroidJavaClass AmandaClass = new AndroidJavaClass(classname);
+        AmandaClass.CallStatic("DisplayAllLeaderboards");
     }
 
     public static void DisplayLeaderboard(string leaderboardID)
     {
-        AndroidJavaClass AmandaSimpleShareClass = new AndroidJavaClass(classname);
-        AmandaSimpleShareClass.CallStatic("DisplayLeaderboard", leaderboardID);
+        AndroidJavaClass AmandaClass = new AndroidJavaClass(classname);
+        AmandaClass.CallStatic("DisplayLeaderboard", leaderboardID);
     }
 
     public static void UnlockAchievement(string achievementID)
     {
         Log.D("UnlockAchievement : " + achievementID);
-        AndroidJavaClass AmandaSimpleShareClass = new AndroidJavaClass(classname);
-        AmandaSimpleShareClass.CallStatic("UnlockAchievement", achievementID);
+        AndroidJavaClass AmandaClass = new AndroidJavaClass(classname);
+        AmandaClass.CallStatic("UnlockAchievement", achievementID);
     }
 
     public static void IncrementAchievement(string achievementID)
     {
-        AndroidJavaClass AmandaSimpleShareClass = new AndroidJavaClass(classname);
-        AmandaSimpleShareClass.CallStatic("IncrementAchievement", achievementID);
+        AndroidJavaClass AmandaClass = new AndroidJavaClass(classname);
+        AmandaClass.CallStatic("IncrementAchievement", achievementID);
     }
 
     public static void DisplayAchievements()
     {
-        AndroidJavaClass AmandaSimpleShareClass = new AndroidJavaClass(classname);
-        AmandaSimpleShareClass.CallStatic("DisplayAchievements");
+        AndroidJavaClass AmandaClass = new AndroidJavaClass(classname);
+        AmandaClass.CallStatic("DisplayAchievements");
     }
 
     public static void InitReward(string NotificationBody, string NotificationPreview, string NotificationTittle, string CurrencyName, string PopupBody, string PopupButtonText, string PopupTittle, int HourToShowFrom, int HourToShowTo, int MaxReward, int MinReward, bool Sound, bool Vibrate, int HoursBetweenRewards, int DisableRewardAfterThisAmountOfTries, int DaysInactiveToReEnableRewardNotification, int DisableRewardNotificationAfterDays, bool RewardAutoConsumable)
