@@ -38,22 +38,22 @@ public class StatsLoader {
     {
         bool success = false;
         Hashtable statsJSON = (Hashtable)JSON.JsonDecode(stats.text, ref success);
-        Hashtable statsBaseFitness = (Hashtable)statsJSON["BaseNutrition"];
-        return System.Convert.ToInt32(statsBaseFitness[ZombieName]);
+        Hashtable statsBaseNutrition = (Hashtable)statsJSON["BaseNutrition"];
+        return System.Convert.ToInt32(statsBaseNutrition[ZombieName]);
     }
 
     public static int getRechargeNutritionValues(NutritionRechargeType type)
     {
         bool success = false;
         Hashtable statsJSON = (Hashtable)JSON.JsonDecode(stats.text, ref success);
-        Hashtable statsBaseFitness = (Hashtable)statsJSON["NutritionRecharge"];
-        return System.Convert.ToInt32(statsBaseFitness[type.ToString()]);
+        Hashtable statsNutritionRecharge = (Hashtable)statsJSON["NutritionRecharge"];
+        return System.Convert.ToInt32(statsNutritionRecharge[type.ToString()]);
     }
     public static int getRechargeFitnessValues(FitnessRechargeType type)
     {
         bool success = false;
         Hashtable statsJSON = (Hashtable)JSON.JsonDecode(stats.text, ref success);
-        Hashtable statsBaseFitness = (Hashtable)statsJSON["FitnessRecharge"];
-        return System.Convert.ToInt32(statsBaseFitness[type.ToString()]);
+        Hashtable statsFitnessRecharge = (Hashtable)statsJSON["FitnessRecharge"];
+        return System.Convert.ToInt32(statsFitnessRecharge[type.ToString()]);
     }
 }
